@@ -1,0 +1,204 @@
+using System;
+using System.Collections.Generic;
+using System.Xml;
+
+using CalderixCom;
+
+using Calderix.Communication.Core;
+
+
+namespace Calderix.Communication
+{
+    /// <summary>
+    /// Reads the settings file once, in the constructor. Nodes and DiscoverNodes only expose the
+    /// result.
+    /// </summary>
+    class CalteZaConfigXmlReader
+    {
+        private List<ComNodeInfo> nodes;
+        /// <summary>
+        /// Stays true unless the root element has a "discover" attribute that Convert.ToBoolean can
+        /// parse.
+        /// </summary>
+        private bool discoverNodes = true;
+
+        public const int MAX_DESCRIPTION_LENGTH = 40;
+
+        public CalteZaConfigXmlReader( string filename, Dictionary <string, CalderixCom.ComPluginInfo> plugins )
+        {
+            nodes = loadConfig( filename, plugins );
+        }
+
+
+        public List <ComNodeInfo> Nodes
+        {
+            get
+            {
+                return nodes;
+            }
+        }
+
+        public bool DiscoverNodes
+        {
+            get
+            {
+                return discoverNodes;
+            }
+        }
+
+
+
+        // load CalteZa settings file
+        private List<ComNodeInfo> loadConfig( string filename, Dictionary <string, CalderixCom.ComPluginInfo> plugins )
+        {
+            List<ComNodeInfo> nodeList = new List<ComNodeInfo>();
+
+
+            // A null file name gives an empty node list and leaves discovery on.
+            if ( filename == null )
+            {
+                return nodeList;
+            }
+
+
+            XmlTextReader reader = new XmlTextReader( filename );
+            // With no resolver, the reader does not fetch external DTDs or entities that the file
+            // refers to.
+            reader.XmlResolver = null;
+            // A "node" element counts only between the opening and closing "calteza_config" tags.
+            // Nodes outside them are skipped.
+            bool start = false;
+
+            while( reader.Read() )
+            {
+
+                if (reader.NodeType == XmlNodeType.Element)
+                {
+                    if (reader.Name == "calteza_config")
+                    {
+                        start = true;
+
+                        // attributes from settings node
+
+                        while ( reader.MoveToNextAttribute() )
+                        {
+                            string atName = reader.Name;
+
+                            switch ( atName )
+                            {
+                                case "discover":
+                                    try
+                                    {
+                                        discoverNodes = Convert.ToBoolean( reader.Value );
+                                    }
+                                    catch
+                                    {
+                                        // If the "discover" text cannot be parsed, discovery falls
+                                        // back to true and the load goes on.
+                                        discoverNodes = true;
+                                    }
+                                    break;
+                            }
+                        }
+                    } 
+                    else if ( reader.Name == "node" && start )
+                    {
+                        string plugin = null;
+                        string des = "";
+                        bool act = true;
+                        int timeout = 0;
+
+                        // attributes from given plugin 
+                        while ( reader.MoveToNextAttribute() )
+                        {
+                            if ( reader.Name == "plugin" )
+                            {
+                                plugin = reader.Value.Trim();
+                            }
+                            else if ( reader.Name == "active")
+                            {
+                                try
+                                {
+                                    act = Convert.ToBoolean( reader.Value );
+                                }
+                                catch (Exception )
+                                {
+                                    // If "active" cannot be parsed, the plugin name is cleared, so
+                                    // the whole node is dropped rather than enabled by default.
+                                    plugin = null;
+                                }
+                            }
+                            else if ( reader.Name == "description" )
+                            {
+                                des = reader.Value.Trim();
+                                // Descriptions are trimmed and cut to 40 characters. A
+                                // 50-character text keeps its first 40.
+                                if ( des.Length > MAX_DESCRIPTION_LENGTH )
+                                {
+                                    des = des.Substring( 0, MAX_DESCRIPTION_LENGTH );
+                                }
+                            }
+                            else if ( reader.Name == "timeout_offset" )
+                            {
+                                try
+                                {
+                                    timeout = Convert.ToInt32( reader.Value );
+                                }
+                                catch
+                                {
+                                    timeout = 0;
+                                }
+
+                                // timeout_offset is clamped to 0..1000, and unparsable text gives
+                                // 0. For example, "1500" becomes 1000 and "-5" becomes 0.
+                                if ( timeout < 0 )
+                                {
+                                    timeout = 0;
+                                }
+
+                                if ( timeout > 1000 )
+                                {
+                                    timeout = 1000;
+                                }
+                            }
+
+                        }
+                    
+                        // load plugin ?
+                        if ( plugin != null && plugins.ContainsKey( plugin ) )
+                        {
+                            // LoadNode gets the reader after the attribute loop. A node with no
+                            // plugin name or an unknown one is skipped, and a null result adds
+                            // nothing.
+                            ComNodeInfo info = plugins[plugin].Plugin.LoadNode( reader );
+                            if ( info != null )
+                            {
+                                // The description, timeout and enabled flag from this file
+                                // overwrite anything LoadNode set.
+                                info.Description = des;
+                                info.TimeoutOffset = timeout;
+
+                                info.Enabled = act;
+
+                                nodeList.Add( info );
+                            }
+                        }
+                    }
+                }
+                else if ( reader.NodeType == XmlNodeType.EndElement )
+                {
+                    if ( reader.Name == "calteza_config" )
+                    {
+                        start = false;
+                    }
+                }
+            }
+
+            reader.Close();
+
+            return nodeList;
+        }
+
+
+    }
+}

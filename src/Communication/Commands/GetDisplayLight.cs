@@ -1,0 +1,25 @@
+using Calderix.Communication.Decoder;
+using Calderix.Communication.Types;
+
+namespace Calderix.Communication.Commands
+{
+    public class GetDisplayLight : DataPackage
+    {
+        /// <summary>
+        /// A read with command 10 naming command 13, queued at low priority and parsed by
+        /// DecodedDisplayLight.
+        /// </summary>
+        public GetDisplayLight(int deviceAddr, int retry = 2, int send_id = 0)
+            : base(deviceAddr, 10, 0, 0, 13, retry, send_id)
+        {
+            Priority = CalteZaPriority.Low;
+            decoder = typeof(DecodedDisplayLight);
+        }
+
+        public GetDisplayLight(DisplayLight light, int retry = 2, int send_id = 0)
+            : this(
+                light.DeviceAddr,
+                retry, send_id)
+        { }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Calderix.Communication
+{
+	/// <summary>
+	/// Handler signature for new devices.
+	/// </summary>
+	public delegate void NewDeviceEventHandler(object sender, NewDeviceEventArgs e);
+}

@@ -1,0 +1,15 @@
+namespace Calderix.Communication.Types
+{
+	/// <summary>
+	/// Other is the default value.
+	/// </summary>
+	public enum DataTypeNewDataEventTrigger
+	{
+		Other,
+		Readback,
+		Load,
+		Paste,
+		Change,
+		Restore,
+	}
+}

@@ -1,0 +1,11 @@
+namespace Calderix.Communication.Types
+{
+	/// <summary>
+	/// HighPass is the default value.
+	/// </summary>
+	public enum XoverType
+	{
+		HighPass,
+		LowPass,
+	}
+}

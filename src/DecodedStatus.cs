@@ -1,0 +1,92 @@
+#region Using
+using System;
+#endregion
+
+namespace Calderix
+{
+    namespace Communication
+    {
+        /// <summary>
+        /// Status reply decoder. ADR_MSB selects the data format, and the first byte of the sent
+        /// request is kept as the function.
+        /// </summary>
+        public class DecodedStatus : DecodedDataPackge
+        {
+            public DecodedStatus(ReceivedDataPackage pkg)
+                : base(pkg)
+            {
+                int add_msb = (int)pkg.ADR_MSB;
+                int add_lsb = (int)pkg.ADR_LSB;
+                // SentData must hold at least one byte, or this throws before any decoding.
+                int function = (int)pkg.SentData[0];
+
+                // Addresses 1, 2 and 5 carry one raw flag byte. Any other length and address
+                // combination leaves dataType unassigned by this constructor and dataValid false.
+                if (pkg.Data.Length == 1 && ((add_msb >= 1 && add_msb <= 2) || (add_msb == 5)))
+                {
+                    int flags = (int)pkg.Data[0];
+                    this.dataType = new Calderix.Communication.Types.Status(pkg.DeviceAddr, add_msb, add_lsb, function, flags);
+                    this.dataValid = true;
+                }
+                else if (pkg.Data.Length == 2)
+                {
+                    if (add_msb >= 3 && add_msb <= 4)
+                    {
+                        SIGNED_WORD s = new SIGNED_WORD();
+                        s.H = pkg.Data[0];
+                        s.L = pkg.Data[1];
+
+                        // Addresses 3 and 4 carry a word in hundredths, so a Word of 2345 gives
+                        // 23.45.
+                        double data = ((double)s.Word / 100d);
+                        this.dataType = new Calderix.Communication.Types.Status(pkg.DeviceAddr, add_msb, add_lsb, function, data);
+                        this.dataValid = true;
+                    }
+                    else if(add_msb == 6)
+                    {
+                        SIGNED_WORD s = new SIGNED_WORD();
+                        s.H = pkg.Data[0];
+                        s.L = pkg.Data[1];
+
+                        // Address 6 carries tenths, so a Word of 235 gives 23.5, printed by
+                        // ToString as 23.50.
+                        double data = ((double)s.Word / 10d);
+                        this.dataType = new Calderix.Communication.Types.Status(pkg.DeviceAddr, add_msb, add_lsb, function, data);
+                        this.dataValid = true;
+                    }
+                }
+            }
+            #region Public properties
+            public Calderix.Communication.Types.Status Status { get { return (Calderix.Communication.Types.Status)this.dataType; } }
+            #endregion
+            #region Override of Object
+            public override string ToString()
+            {
+                // The cast comes before the validity check. A null dataType casts to null without
+                // throwing, and it is only dereferenced when valid.
+                Calderix.Communication.Types.Status _Status = (Calderix.Communication.Types.Status)this.dataType;
+
+                if (this.dataValid)
+                {
+                    if (_Status.Function >= 1 && _Status.Function <= 2)
+                    {
+                        return "Flags: 0x" + string.Format("{0:X2}", _Status.Flags);
+                    }
+                    else if ((_Status.Function >= 3 && _Status.Function <= 4) || (_Status.Function == 6))
+                    {
+                        return "Value: " + _Status.Value.ToString("0.00");
+                    }
+                    else
+                    {
+                        return "Unknown function";
+                    }
+                }
+                else
+                {
+                    return "No valid data";
+                }
+            }
+            #endregion
+        }
+    }
+}

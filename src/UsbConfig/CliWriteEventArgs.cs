@@ -1,0 +1,7 @@
+namespace Calderix.UsbConfig
+{
+    /// <summary>
+    /// Internal handler for CLI writes.
+    /// </summary>
+    delegate void CliWriteEventHandler(object sender, CliWriteEventArgs e);
+}

@@ -1,0 +1,7 @@
+namespace Calderix.UsbConfig
+{
+    /// <summary>
+    /// Internal handler for received bytes.
+    /// </summary>
+    delegate void FtdiRxEventHandler(object sender, FtdiRxEventArgs e);
+}
