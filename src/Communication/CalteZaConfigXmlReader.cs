@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 
-using CalderixCom;
 
-using Calderix.Communication.Core;
 
 
 namespace Calderix.Communication

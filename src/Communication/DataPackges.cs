@@ -1,9 +1,6 @@
 using System;
 using System.Text;
 using System.Threading;
-using CalderixCom;
-using Calderix.Communication.Core;
-using CalderixCom.Settings;
 
 namespace Calderix.Communication
 {

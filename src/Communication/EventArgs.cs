@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 
-using Calderix.Communication.Core;
 using Calderix.Communication.Types;
 
 namespace Calderix.Communication

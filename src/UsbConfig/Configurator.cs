@@ -13,7 +13,6 @@ using System.Net.Sockets;
 
 //FTDI stuff
 using FTD2XX_NET;
-using CalteZa;
 
 namespace Calderix.UsbConfig
 {

@@ -1,5 +1,4 @@
 using Calderix.Communication.Types;
-using Calderix.Communication.Decoder;
 
 namespace Calderix.Communication.Commands
 {

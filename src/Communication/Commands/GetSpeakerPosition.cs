@@ -1,4 +1,3 @@
-using Calderix.Communication.Decoder;
 using Calderix.Communication.Types;
 
 namespace Calderix.Communication.Commands

@@ -1,6 +1,4 @@
 using System;
-using Calderix.Communication.Core;
-using Calderix.Communication.Interface;
 using Calderix.Communication.Commands;
 
 namespace Calderix.Communication.Types

@@ -1,5 +1,4 @@
 using System;
-using Calderix.Communication.Core;
 
 namespace Calderix.Communication.Types
 {

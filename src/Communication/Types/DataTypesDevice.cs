@@ -1,6 +1,5 @@
 using System;
 
-using Calderix.Communication.Interface;
 using Calderix.Communication.Commands;
 
 namespace Calderix.Communication.Types
