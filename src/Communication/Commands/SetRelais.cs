@@ -36,11 +36,10 @@ namespace Calderix.Communication.Commands
         }
 
         /// <summary>
-        /// Reads the relay number and state from the base address bytes, so Function must already
-        /// be stored there.
+        /// Takes the relay number from the high address byte and the state from Function.
         /// </summary>
         public SetRelais(Relais relais, int retry = 2, int send_id = 0)
-            : this(relais.DeviceAddr, relais.DspAddrMsb, relais.DspAddrLsb, (int)relais.Time, retry, send_id)
+            : this(relais.DeviceAddr, relais.DspAddrMsb, relais.Function, (int)relais.Time, retry, send_id)
         {
 
         }

@@ -1,0 +1,24 @@
+using Calderix.Communication;
+using Calderix.Communication.Commands;
+using Calderix.Communication.Types;
+using Xunit;
+
+namespace Calderix.Tests
+{
+    public class SlipTests
+    {
+        [Fact]
+        public void SetRelaisSendsTheRelaisFunction()
+        {
+            Relais relais = new Relais(1, 3);
+            relais.Function = 2;
+            relais.Time = 500;
+
+            SetRelais package = new SetRelais(relais);
+
+            Assert.Equal(3, package.Addr_msb);
+            Assert.Equal(2, package.Addr_lsb);
+            Assert.Equal(new byte[] { 0x01, 0xF4 }, package.Data);
+        }
+    }
+}
