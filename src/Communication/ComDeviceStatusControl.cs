@@ -142,7 +142,6 @@ namespace Calderix.Communication
                 }
 
                 ping = (int)Math.Round(sum / (float)pingAverageDiv);
-                ping = newPing;
             }
         }
 
