@@ -35,5 +35,15 @@ namespace Calderix.Tests
 
             Assert.Equal(13, status.Ping);
         }
+
+        [Fact]
+        public void NegativeValuesAreSentAsTwosComplement()
+        {
+            Assert.Equal(new byte[] { 0xFF, 0xC4, 1 }, new SetGate(1, 1, -6.0, 1).Data);
+            Assert.Equal(new byte[] { 0xFF, 0xC4, 1 }, new SetDynamicGain(1, 1, 1, -6.0).Data);
+            Assert.Equal(new byte[] { 0x03, 0xE8, 0x00, 0x07, 0xFF, 0xC4, 1 }, new SetFilter(1, 1, 1, 1000, 0.7, -6.0, 1).Data);
+            Assert.Equal(new byte[] { 0xFF, 0xDD, 1 }, new SetRouting(1, 1, 1, -3.5, 1).Data);
+            Assert.Equal(new byte[] { 0xFF, 0x97, 0xFF, 0xC4, 0xFF, 0xEC, 1 }, new SetDynamic(1, 1, -10.5, -6.0, -2.0, 1).Data);
+        }
     }
 }

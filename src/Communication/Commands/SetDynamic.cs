@@ -27,15 +27,15 @@ namespace Calderix.Communication.Commands
             WORD m_dynamic_limit = new WORD();
             // Each value is multiplied by 10 and rounded: a limit of -10.5 gives -105, sent as the
             // two's-complement word 0xFF97.
-            m_dynamic_limit.Word = (ushort)(System.Math.Round(limit * 10));
+            m_dynamic_limit.Word = (ushort)(short)(System.Math.Round(limit * 10));
             this.data[0] = m_dynamic_limit.H;
             this.data[1] = m_dynamic_limit.L;
             WORD m_dynamic_compress = new WORD();
-            m_dynamic_compress.Word = (ushort)(System.Math.Round(compress * 10));
+            m_dynamic_compress.Word = (ushort)(short)(System.Math.Round(compress * 10));
             this.data[2] = m_dynamic_compress.H;
             this.data[3] = m_dynamic_compress.L;
             WORD m_dynamic_ratio = new WORD();
-            m_dynamic_ratio.Word = (ushort)(System.Math.Round(ratio * 10));
+            m_dynamic_ratio.Word = (ushort)(short)(System.Math.Round(ratio * 10));
             this.data[4] = m_dynamic_ratio.H;
             this.data[5] = m_dynamic_ratio.L;
             this.data[6] = (byte)flags;

@@ -16,14 +16,14 @@ namespace Calderix.Communication.Commands
         public SetDynamicGain(int deviceAddr, int channels, int index, double gain, int retry = 2, int send_id = 0)
             : base(deviceAddr, FunctionCodes.DA_DYNAMIC_GAIN, retry, send_id)
         {
-            // The gain is sent in tenths as an unsigned word, high byte first, so 3.5 goes out as
-            // 35 (0x00, 0x23); a negative gain does not fit an unsigned word.
+            // The gain is sent in tenths as a word, high byte first, so 3.5 goes out as 35 (0x00,
+            // 0x23); a negative gain goes out as two's complement.
             this.Priority = CalteZaPriority.High;
             data = new byte[3];
 
             WORD w = new WORD();
 
-            w.Word = (UInt16)Math.Round(gain * 10);
+            w.Word = (UInt16)(short)Math.Round(gain * 10);
             data[0] = w.H;
             data[1] = w.L;
 

@@ -37,9 +37,9 @@ namespace Calderix.Communication.Commands
             this.data[2] = m_filter_q.H;
             this.data[3] = m_filter_q.L;
             WORD m_filter_gain = new WORD();
-            // Gain is in tenths and a negative value is cast to ushort as two's complement: -6.0
+            // Gain is in tenths and a negative value goes through short to two's complement: -6.0
             // dB gives 0xFFC4.
-            m_filter_gain.Word = (ushort)(System.Math.Round(gain * 10));
+            m_filter_gain.Word = (ushort)(short)(System.Math.Round(gain * 10));
             this.data[4] = m_filter_gain.H;
             this.data[5] = m_filter_gain.L;
             // The class mask is the last payload byte.

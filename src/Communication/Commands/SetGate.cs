@@ -8,8 +8,8 @@ namespace Calderix.Communication.Commands
     public class SetGate : DataPackage
     {
         /// <summary>
-        /// The threshold is sent in tenths as an unsigned word, so 4.2 becomes 42; a negative
-        /// threshold does not fit.
+        /// The threshold is sent in tenths as a word, so 4.2 becomes 42; a negative threshold goes
+        /// out as two's complement.
         /// </summary>
         public SetGate(int deviceAddr, int channels, double threshold, int flags, int retry = 2, int send_id = 0)
             : base(deviceAddr, FunctionCodes.DA_GATE, retry, send_id)
@@ -20,7 +20,7 @@ namespace Calderix.Communication.Commands
 
             WORD w = new WORD();
 
-            w.Word = (UInt16)Math.Round(threshold * 10);
+            w.Word = (UInt16)(short)Math.Round(threshold * 10);
             data[0] = w.H;
             data[1] = w.L;
             data[2] = (byte)flags;

@@ -24,9 +24,9 @@ namespace Calderix.Communication.Commands
             this.Priority = CalteZaPriority.High;
             this.data = new byte[3];
             WORD m_gain = new WORD();
-            // A negative gain becomes two's complement through the ushort cast: -3.5 gives -35,
+            // A negative gain becomes two's complement through the short cast: -3.5 gives -35,
             // sent as 0xFFDD.
-            m_gain.Word = (ushort)(System.Math.Round(gain * 10));
+            m_gain.Word = (ushort)(short)(System.Math.Round(gain * 10));
             this.data[0] = m_gain.H;
             this.data[1] = m_gain.L;
             this.data[2] = (byte)flags;
