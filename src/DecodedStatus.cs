@@ -68,7 +68,7 @@ namespace Calderix
 
                 if (this.dataValid)
                 {
-                    if (_Status.Function >= 1 && _Status.Function <= 2)
+                    if ((_Status.Function >= 1 && _Status.Function <= 2) || (_Status.Function == 5))
                     {
                         return "Flags: 0x" + string.Format("{0:X2}", _Status.Flags);
                     }

@@ -45,5 +45,13 @@ namespace Calderix.Tests
             Assert.Equal(new byte[] { 0xFF, 0xDD, 1 }, new SetRouting(1, 1, 1, -3.5, 1).Data);
             Assert.Equal(new byte[] { 0xFF, 0x97, 0xFF, 0xC4, 0xFF, 0xEC, 1 }, new SetDynamic(1, 1, -10.5, -6.0, -2.0, 1).Data);
         }
+
+        [Fact]
+        public void StatusFunctionFiveIsPrintedAsFlags()
+        {
+            ReadStatus sent = new ReadStatus(1, 5, 0, 0);
+
+            Assert.Equal("Flags: 0x0A", new DecodedStatus(new ReceivedDataPackage(sent, new byte[] { 0x0A })).ToString());
+        }
     }
 }
