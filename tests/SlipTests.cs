@@ -8,6 +8,21 @@ namespace Calderix.Tests
     public class SlipTests
     {
         [Fact]
+        public void AmpGainAndAmpPowerReadbackIsSent()
+        {
+            // No plugin lies beside the test program, so this CalderixCom has no node and drops
+            // the packages, but Send still builds them through the readback handler.
+            CalderixCom com = new CalderixCom(null, false);
+            AmpGain gain = new AmpGain(1, 2, 0, 3.0);
+            AmpPower power = new AmpPower(1, 2, 0, 100);
+            gain.StartReadback();
+            power.StartReadback();
+
+            Assert.Null(Record.Exception(() => com.Send(gain, 2)));
+            Assert.Null(Record.Exception(() => com.Send(power, 2)));
+        }
+
+        [Fact]
         public void SetRelaisSendsTheRelaisFunction()
         {
             Relais relais = new Relais(1, 3);

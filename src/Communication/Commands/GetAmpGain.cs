@@ -14,5 +14,10 @@ namespace Calderix.Communication.Commands
         {
             decoder = typeof(DecodedAmpGain);
         }
+
+        public GetAmpGain(Types.AmpGain ampGain, int retry = 2, int send_id = 0)
+            : this(ampGain.DeviceAddr, ampGain.DspAddrMsb, retry, send_id)
+        {
+        }
     }
 }

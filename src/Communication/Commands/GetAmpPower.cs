@@ -13,5 +13,10 @@ namespace Calderix.Communication.Commands
         {
             decoder = typeof(DecodedAmpPower);
         }
+
+        public GetAmpPower(Types.AmpPower ampPower, int retry = 2, int send_id = 0)
+            : this(ampPower.DeviceAddr, ampPower.DspAddrMsb, retry, send_id)
+        {
+        }
     }
 }
