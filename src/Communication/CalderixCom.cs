@@ -73,6 +73,7 @@ namespace Calderix.Communication
             // Subscribed before runPlugins, so offline queries can reach every node a plugin
             // creates.
             offlineNode.OfflineDeviceQuery += new OfflineNode.OfflineDeviceQueryEventHandler(offlineNode_OfflineDeviceQuery);
+            offlineNode.DeviceStatusChanged += new EventHandler(node_DeviceStatusChanged);
 
             // Plugins are started only after all of them are initialised and wired to
             // Plugin_NewNode/ClearNode, so no node announcement is missed.
@@ -108,6 +109,7 @@ namespace Calderix.Communication
             e.Node.DataCanceled += new DataCanceledEventHandler(node_DataCanceled);
             e.Node.NewDevice += new NewDeviceEventHandler(node_NewDevice);
             e.Node.NewDeviceCheck += new NewDeviceCheckEventHandler(node_NewDeviceCheck);
+            e.Node.DeviceStatusChanged += new EventHandler(node_DeviceStatusChanged);
 
             emitComStatusUpdate();
         }
@@ -126,6 +128,8 @@ namespace Calderix.Communication
             e.Node.DataTimeout -= new DataTimeoutEventHandler(node_DataTimeout);
             e.Node.NewDevice -= new NewDeviceEventHandler(node_NewDevice);
             e.Node.NewDeviceCheck -= new NewDeviceCheckEventHandler(node_NewDeviceCheck);
+            // DeviceStatusChanged stays subscribed: the node's devices still hand their changes on
+            // through it once they are parked offline or moved to another node.
 
             lock (comList)
             {
@@ -299,6 +303,12 @@ namespace Calderix.Communication
         {
             if (DataCanceled != null)
                 DataCanceled(sender, e);
+        }
+
+        private void node_DeviceStatusChanged(object sender, EventArgs e)
+        {
+            if (DeviceStatusChanged != null)
+                DeviceStatusChanged(sender, e);
         }
 
         public List<ComNodeInfo> GetNodeInfoList()

@@ -51,6 +51,7 @@ namespace Calderix.Communication
         public event CollisionEventHandler Collision;
         public event NewDeviceEventHandler NewDevice;
         internal event NewDeviceCheckEventHandler NewDeviceCheck;
+        internal event System.EventHandler DeviceStatusChanged;
 
         protected object lockObject = new object();
 
@@ -143,6 +144,7 @@ namespace Calderix.Communication
                             // is not raised.
                             if (devices.TryAdd(di.DeviceAddr, di))
                             {
+                                di.StatusChanged += device_StatusChanged;
                                 if (NewDevice != null)
                                 {
                                     NewDevice(this, new NewDeviceEventArgs(di.Status));
@@ -177,6 +179,18 @@ namespace Calderix.Communication
             if (deviceAddr > 0)
             {
                 setPing(deviceAddr, ping);
+            }
+        }
+
+        /// <summary>
+        /// Hands a device's online/offline change on, with the device's status as sender. A device
+        /// stays wired to the node that registered it wherever it is moved later.
+        /// </summary>
+        protected void device_StatusChanged(object sender, System.EventArgs e)
+        {
+            if (DeviceStatusChanged != null)
+            {
+                DeviceStatusChanged(((ComDevice)sender).Status, e);
             }
         }
 

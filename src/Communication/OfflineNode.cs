@@ -106,6 +106,7 @@ namespace Calderix.Communication
             if ( devices.TryAdd( device.DeviceAddr, device) )
             {
                 dev = device.Status;
+                device.StatusChanged += device_StatusChanged;
             }
 
             return dev;
