@@ -111,6 +111,30 @@ namespace Calderix.Tests
         }
 
         [Fact]
+        public void DeviceStatusChangesWhenTheDeviceGoesOfflineAndComesBack()
+        {
+            using (UsbStand stand = new UsbStand(Adapter("FC000001", "1")))
+            {
+                CalderixCom com = stand.Connect(true);
+                ComDeviceStatus status = null;
+                List<string> changes = new List<string>();
+                com.NewDevice += (s, e) => status = e.DeviceStatus;
+                com.DeviceStatusChanged += (s, e) => { lock (changes) changes.Add((s == status) + " " + ((ComDeviceStatus)s).Online); };
+                stand.Find(1, 1);
+
+                stand.Attach(Adapter("FC000001", ""));
+                com.QueryNodes();
+                com.Send(new GetVolume(1, 1, 3));
+                Until(() => changes.Count == 1, "the device to go offline");
+
+                stand.Attach(Adapter("FC000001", "1"));
+                com.QueryNodes();
+                Until(() => changes.Count == 2, "the device to come back");
+                Assert.Equal(new[] { "True False", "True True" }, changes);
+            }
+        }
+
+        [Fact]
         public void APacketToAnAbsentDeviceTimesOutThenIsCanceled()
         {
             using (UsbStand stand = new UsbStand(Adapter("FC000001", "1,2")))

@@ -10,9 +10,9 @@ namespace Calderix.Tests
         [Fact]
         public void AmpGainAndAmpPowerReadbackIsSent()
         {
-            // No plugin lies beside the test program, so this CalderixCom has no node and drops
-            // the packages, but Send still builds them through the readback handler.
-            CalderixCom com = new CalderixCom(null, false);
+            // With no calteza.xml and discovery off this CalderixCom has no node and drops the
+            // packages, but Send still builds them through the readback handler.
+            CalderixCom com = new CalderixCom("SlipTests", false);
             AmpGain gain = new AmpGain(1, 2, 0, 3.0);
             AmpPower power = new AmpPower(1, 2, 0, 100);
             gain.StartReadback();

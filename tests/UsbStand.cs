@@ -74,7 +74,10 @@ namespace Calderix.Tests
         {
             Stopwatch watch = Stopwatch.StartNew();
             while (!condition() && watch.ElapsedMilliseconds < 8000)
+            {
+                Application.DoEvents();
                 Thread.Sleep(10);
+            }
             Assert.True(condition(), "timed out waiting for " + what);
         }
 
