@@ -1,5 +1,6 @@
 #region Using
 using System;
+using System.Collections.Generic;
 using System.Linq;
 #endregion
 
@@ -80,12 +81,12 @@ namespace Calderix
             {
                 // Delete the global received value holder
                 this.Reset();
-                this.ic = 0;
 
                 byte[] outData = null;
 
                 lock (this.buf)
                 {
+                    this.ic = 0;
                     buf[ic++] = 0xF0;
                     encode(deviceId);
                     encode((byte)dataCount);
@@ -118,7 +119,7 @@ namespace Calderix
             // Check for the start sign and end sign of the package
             public void Feed(byte[] received_bytes)
             {
-                FdcpAcknowledgeEventArgs args = null;
+                List<FdcpAcknowledgeEventArgs> acknowledged = new List<FdcpAcknowledgeEventArgs>();
 
                 lock (this.buf)
                 {
@@ -152,17 +153,19 @@ namespace Calderix
                                 // 0xF0 closes whatever was gathered since the previous one. For
                                 // example, five gathered bytes give RemoteAddr from the fifth and
                                 // four ReceivedBytes. With nothing gathered, as at the very first
-                                // start byte, no event is raised.
+                                // start byte, no event is raised. Every frame of the chunk is
+                                // kept.
                                 if (this.icr > 0)
                                 {
                                     this.receivedBytesCount = this.icr - 1;
                                     this.remoteAddr = this.receivedBytes[receivedBytesCount];
                                     this.icr = 0;
 
-                                    args = new FdcpAcknowledgeEventArgs();
+                                    FdcpAcknowledgeEventArgs args = new FdcpAcknowledgeEventArgs();
                                     args.RemoteAddr = this.receivedBytes[receivedBytesCount];
                                     args.ReceivedBytes = new byte[receivedBytesCount];
                                     Array.Copy(this.receivedBytes, args.ReceivedBytes, receivedBytesCount);
+                                    acknowledged.Add(args);
                                 }
                             }
                             else
@@ -172,11 +175,13 @@ namespace Calderix
                         }
                     }
                 }
-                if (args != null)
+                foreach (FdcpAcknowledgeEventArgs args in acknowledged)
                 {
                     // Raised after the lock is released, so the handler runs without holding buf's
-                    // lock.
-                    OnAcknowledge(this, args);
+                    // lock; in the order the frames came.
+                    FdcpAcknowledgeEventHandler handler = OnAcknowledge;
+                    if (handler != null)
+                        handler(this, args);
                 }
             }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Calderix.Communication;
 using Calderix.Communication.Commands;
 using Calderix.Communication.Types;
@@ -72,6 +73,18 @@ namespace Calderix.Tests
 
             Assert.Equal(3, ack.RemoteAddr);
             Assert.Empty(ack.ReceivedBytes);
+        }
+
+        [Fact]
+        public void FdcpFeedRaisesEveryFrameOfAChunk()
+        {
+            Fdcp fdcp = new Fdcp();
+            List<int> from = new List<int>();
+            fdcp.OnAcknowledge += (s, e) => from.Add(e.RemoteAddr);
+
+            fdcp.Feed(new byte[] { 0xF0, 0x11, 1, 0xF0, 0x22, 2, 0xF0 });
+
+            Assert.Equal(new[] { 1, 2 }, from);
         }
     }
 }
