@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Calderix.UsbConfig;
@@ -33,6 +35,27 @@ namespace Calderix.Tests
                 Until(() => row(grid).Contains("Static IP"), "the new setting");
                 Assert.Equal("CZ-NET|1.4.2|Static IP|192.0.2.10|255.255.255.0|192.0.2.1|00:1E:C0:00:00:01", row(grid));
                 form.Close();
+            }
+        }
+
+        [Fact]
+        public void ARemovalWhileTheAdaptersCannotBeListedKeepsTheRows()
+        {
+            string driver = Environment.GetFolderPath(Environment.SpecialFolder.System) + "\\ftd2xx.dll";
+            using (UsbConfigMainForm form = new UsbConfigMainForm())
+            {
+                form.Show();
+                DataGridView grid = form.Controls.OfType<DataGridView>().Single();
+                Until(() => grid.Rows.Count == 1, "the adapter");
+
+                File.Move(driver, driver + ".away");
+                Exception failure = Record.Exception(() => form.DeviceRemoved());
+                File.Move(driver + ".away", driver);
+                int rows = grid.Rows.Count;
+                form.Close();
+
+                Assert.Null(failure);
+                Assert.Equal(1, rows);
             }
         }
     }

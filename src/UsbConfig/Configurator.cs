@@ -212,8 +212,8 @@ namespace Calderix.UsbConfig
         /// </summary>
         private void rxThreadLoop()
         {
-            // Data and line-status events are handled separately: if a line-status event arrives,
-            // pending data is not read on that wake.
+            // A line-status event is handled first; pending data is read on every wake, because the
+            // auto-reset handle signals once for a line-status change and data together.
             uint n = 0;
             uint received = 0;
             byte lineStatus = 0;
@@ -269,27 +269,24 @@ namespace Calderix.UsbConfig
                                     eh(this, null);
                             }
                         }
-                        else
+                        if (ftdi.GetRxBytesAvailable(ref n) == FTDI.FT_STATUS.FT_OK && n > 0)
                         {
-                            if (ftdi.GetRxBytesAvailable(ref n) == FTDI.FT_STATUS.FT_OK && n > 0)
+                            byte[] byteArray = new byte[n];
+                            uint read = 0;
+                            if (ftdi.Read(byteArray, n, ref read) == FTDI.FT_STATUS.FT_OK)
                             {
-                                byte[] byteArray = new byte[n];
-                                uint read = 0;
-                                if (ftdi.Read(byteArray, n, ref read) == FTDI.FT_STATUS.FT_OK)
+                                // A short read drops the bytes silently; a failed read closes
+                                // the device.
+                                if (read == n)
                                 {
-                                    // A short read drops the bytes silently; a failed read closes
-                                    // the device.
-                                    if (read == n)
-                                    {
-                                        FtdiRxEventHandler eh = Received;
-                                        if (eh != null)
-                                            eh(this, new FtdiRxEventArgs(byteArray));
-                                    }
+                                    FtdiRxEventHandler eh = Received;
+                                    if (eh != null)
+                                        eh(this, new FtdiRxEventArgs(byteArray));
                                 }
-                                else
-                                {
-                                    Close();
-                                }
+                            }
+                            else
+                            {
+                                Close();
                             }
                         }
                     }

@@ -200,6 +200,7 @@ namespace Calderix.UsbConfig
                 else
                     MessageBox.Show("Device not available", "Error");
             }
+            form.Dispose();
         }
 
         private void initColumns()
@@ -287,6 +288,10 @@ namespace Calderix.UsbConfig
             List<FtdiAdapterInfo> devicesCurrent = devEnum.GetFtdiAdapterList();
             List<string> removedDevices = new List<string>();
             List<DataGridViewRow> removedRows = new List<DataGridViewRow>();
+
+            // As on arrival, a failed enumeration leaves the known devices and their rows alone.
+            if (devicesCurrent == null)
+                return;
 
             // Enumerating Keys gives a snapshot, so removing entries inside the loop is allowed.
             foreach (string sn in devices.Keys)
