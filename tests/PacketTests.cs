@@ -86,5 +86,54 @@ namespace Calderix.Tests
 
             Assert.Equal(new[] { 1, 2 }, from);
         }
+
+        [Fact]
+        public void SpeakerPresetTakesOnlyItsOwnPresetData()
+        {
+            byte[] preset = new byte[256];
+            preset[20] = 3;
+
+            Assert.Equal(3, new WriteSpeakerPreset(1, 3, preset).Addr_lsb);
+            Assert.Throws<Exception>(() => new WriteSpeakerPreset(1, 4, preset));
+        }
+
+        [Fact]
+        public void CopiesKeepTheirTargetAndSettings()
+        {
+            Volume mic = new Volume(5, 2, 0, -6.5, true, false, true);
+            Volume copy = new Volume(mic);
+            copy.Load(new Volume(5, 2, 0, -6.5, 129), DataTypeNewDataEventTrigger.Readback);
+            Assert.True(copy.SameElement(mic));
+            Assert.True(copy.Phantom);
+
+            Assert.Equal(900, new SystemDelay(new SystemDelay(1, 1, 1, 900, true, 1000)).Delay);
+        }
+
+        [Fact]
+        public void ControlsStatusKeepsTheWorstFinding()
+        {
+            Controls controls = new Controls(1);
+            controls.SetNumAmpChannels(2);
+            controls.Enable48VCheck(true);
+
+            controls.Load(new Controls(1, new[] { true, true }, 65f, new bool[8], 48), DataTypeNewDataEventTrigger.Readback);
+            Assert.Equal(1, controls.GetStatusId());
+            controls.Load(new Controls(1, new[] { true, false }, 65f, new bool[8], 48), DataTypeNewDataEventTrigger.Readback);
+            Assert.Equal(2, controls.GetStatusId());
+            controls.Load(new Controls(1, new[] { true, false }, 25f, new bool[8], 35), DataTypeNewDataEventTrigger.Readback);
+            Assert.Equal(2, controls.GetStatusId());
+        }
+
+        [Fact]
+        public void FilterSwitchedOffWhileTheMasterIsOffStaysOff()
+        {
+            Filter filter = new Filter(1, 1, 1, 1, 1, 1000, 2, 0, true);
+            filter.MasterOn = false;
+
+            filter.On = false;
+            filter.MasterOn = true;
+
+            Assert.False(filter.On);
+        }
     }
 }

@@ -231,6 +231,33 @@ namespace Calderix.Tests
         }
 
         [Fact]
+        public void TheConfigurationDialogShowsANodeThatComesUpOnAnotherThreadOnce()
+        {
+            using (UsbStand stand = new UsbStand(Adapter("FC000001", "1")))
+            {
+                CalderixCom com = stand.Connect(true);
+                List<string> rows = new List<string>();
+
+                Drive("CalteZa Node Configuration", () => { com.Configure(); return 0; }, form =>
+                {
+                    DataGridView grid = Controls<DataGridView>(form).Single();
+                    // A second adapter's node comes up, and its status updates arrive, on another
+                    // thread while the dialog's thread is busy.
+                    stand.Attach(Adapter("FC000001", "1"), Adapter("FC000002", ""));
+                    Thread comm = new Thread(() => { com.QueryNodes(); com.Open(); });
+                    comm.Start();
+                    comm.Join();
+                    Until(() => grid.Rows.Count >= 2, "the new node");
+                    Application.DoEvents();
+                    rows.AddRange(grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[2].Value));
+                    Click(form, "Cancel");
+                });
+
+                Assert.Equal(new[] { "FC000001", "FC000002" }, rows);
+            }
+        }
+
+        [Fact]
         public void TheNodeFormReturnsTheCheckedAdaptersAndNoneOnCancel()
         {
             using (new UsbStand(Adapter("FC000001", "1"), Adapter("FC000002", "")))

@@ -123,6 +123,7 @@ namespace Calderix.Communication
         {
             e.Node.Shutdown();
 
+            e.Node.Collision -= new CollisionEventHandler(node_Collision);
             e.Node.DataReceived -= new DataReceivedEventHandler(node_DataReceived);
             e.Node.DataCanceled -= new DataCanceledEventHandler(node_DataCanceled);
             e.Node.DataTimeout -= new DataTimeoutEventHandler(node_DataTimeout);
@@ -139,15 +140,18 @@ namespace Calderix.Communication
             List<ComDevice> devices = e.Node.GetAllDevices();
             if (devices != null)
             {
-                foreach (ComDevice d in devices)
+                lock (idLookUp)
                 {
-                    ComDeviceStatusControl controlDs = d.Status as ComDeviceStatusControl;
-                    if (controlDs != null)
+                    foreach (ComDevice d in devices)
                     {
-                        controlDs.SetOffline();
-                        idLookUp[controlDs.DeviceAddr] = offlineNode;
-                        controlDs.SetNode(offlineNode.Info);
-                        offlineNode.Add(d);
+                        ComDeviceStatusControl controlDs = d.Status as ComDeviceStatusControl;
+                        if (controlDs != null)
+                        {
+                            controlDs.SetOffline();
+                            idLookUp[controlDs.DeviceAddr] = offlineNode;
+                            controlDs.SetNode(offlineNode.Info);
+                            offlineNode.Add(d);
+                        }
                     }
                 }
             }

@@ -67,132 +67,140 @@ namespace Calderix.Communication
             // Nodes outside them are skipped.
             bool start = false;
 
-            while( reader.Read() )
+            // The reader is closed also when the file is malformed or a plugin's LoadNode throws.
+            try
             {
-
-                if (reader.NodeType == XmlNodeType.Element)
+                while( reader.Read() )
                 {
-                    if (reader.Name == "calteza_config")
+
+                    if (reader.NodeType == XmlNodeType.Element)
                     {
-                        start = true;
-
-                        // attributes from settings node
-
-                        while ( reader.MoveToNextAttribute() )
+                        if (reader.Name == "calteza_config")
                         {
-                            string atName = reader.Name;
+                            start = true;
 
-                            switch ( atName )
+                            // attributes from settings node
+
+                            while ( reader.MoveToNextAttribute() )
                             {
-                                case "discover":
+                                string atName = reader.Name;
+
+                                switch ( atName )
+                                {
+                                    case "discover":
+                                        try
+                                        {
+                                            discoverNodes = Convert.ToBoolean( reader.Value );
+                                        }
+                                        catch
+                                        {
+                                            // If the "discover" text cannot be parsed, discovery falls
+                                            // back to true and the load goes on.
+                                            discoverNodes = true;
+                                        }
+                                        break;
+                                }
+                            }
+                        } 
+                        else if ( reader.Name == "node" && start )
+                        {
+                            string plugin = null;
+                            bool drop = false;
+                            string des = "";
+                            bool act = true;
+                            int timeout = 0;
+
+                            // attributes from given plugin 
+                            while ( reader.MoveToNextAttribute() )
+                            {
+                                if ( reader.Name == "plugin" )
+                                {
+                                    plugin = reader.Value.Trim();
+                                }
+                                else if ( reader.Name == "active")
+                                {
                                     try
                                     {
-                                        discoverNodes = Convert.ToBoolean( reader.Value );
+                                        act = Convert.ToBoolean( reader.Value );
+                                    }
+                                    catch (Exception )
+                                    {
+                                        // If "active" cannot be parsed, the whole node is dropped
+                                        // rather than enabled by default, wherever the plugin
+                                        // attribute stands.
+                                        drop = true;
+                                    }
+                                }
+                                else if ( reader.Name == "description" )
+                                {
+                                    des = reader.Value.Trim();
+                                    // Descriptions are trimmed and cut to 40 characters. A
+                                    // 50-character text keeps its first 40.
+                                    if ( des.Length > MAX_DESCRIPTION_LENGTH )
+                                    {
+                                        des = des.Substring( 0, MAX_DESCRIPTION_LENGTH );
+                                    }
+                                }
+                                else if ( reader.Name == "timeout_offset" )
+                                {
+                                    try
+                                    {
+                                        timeout = Convert.ToInt32( reader.Value );
                                     }
                                     catch
                                     {
-                                        // If the "discover" text cannot be parsed, discovery falls
-                                        // back to true and the load goes on.
-                                        discoverNodes = true;
+                                        timeout = 0;
                                     }
-                                    break;
-                            }
-                        }
-                    } 
-                    else if ( reader.Name == "node" && start )
-                    {
-                        string plugin = null;
-                        string des = "";
-                        bool act = true;
-                        int timeout = 0;
 
-                        // attributes from given plugin 
-                        while ( reader.MoveToNextAttribute() )
-                        {
-                            if ( reader.Name == "plugin" )
-                            {
-                                plugin = reader.Value.Trim();
-                            }
-                            else if ( reader.Name == "active")
-                            {
-                                try
-                                {
-                                    act = Convert.ToBoolean( reader.Value );
-                                }
-                                catch (Exception )
-                                {
-                                    // If "active" cannot be parsed, the plugin name is cleared, so
-                                    // the whole node is dropped rather than enabled by default.
-                                    plugin = null;
-                                }
-                            }
-                            else if ( reader.Name == "description" )
-                            {
-                                des = reader.Value.Trim();
-                                // Descriptions are trimmed and cut to 40 characters. A
-                                // 50-character text keeps its first 40.
-                                if ( des.Length > MAX_DESCRIPTION_LENGTH )
-                                {
-                                    des = des.Substring( 0, MAX_DESCRIPTION_LENGTH );
-                                }
-                            }
-                            else if ( reader.Name == "timeout_offset" )
-                            {
-                                try
-                                {
-                                    timeout = Convert.ToInt32( reader.Value );
-                                }
-                                catch
-                                {
-                                    timeout = 0;
+                                    // timeout_offset is clamped to 0..1000, and unparsable text gives
+                                    // 0. For example, "1500" becomes 1000 and "-5" becomes 0.
+                                    if ( timeout < 0 )
+                                    {
+                                        timeout = 0;
+                                    }
+
+                                    if ( timeout > 1000 )
+                                    {
+                                        timeout = 1000;
+                                    }
                                 }
 
-                                // timeout_offset is clamped to 0..1000, and unparsable text gives
-                                // 0. For example, "1500" becomes 1000 and "-5" becomes 0.
-                                if ( timeout < 0 )
-                                {
-                                    timeout = 0;
-                                }
-
-                                if ( timeout > 1000 )
-                                {
-                                    timeout = 1000;
-                                }
                             }
-
-                        }
                     
-                        // load plugin ?
-                        if ( plugin != null && plugins.ContainsKey( plugin ) )
-                        {
-                            // LoadNode gets the reader after the attribute loop. A node with no
-                            // plugin name or an unknown one is skipped, and a null result adds
-                            // nothing.
-                            ComNodeInfo info = plugins[plugin].Plugin.LoadNode( reader );
-                            if ( info != null )
+                            // load plugin ?
+                            if ( !drop && plugin != null && plugins.ContainsKey( plugin ) )
                             {
-                                // The description, timeout and enabled flag from this file
-                                // overwrite anything LoadNode set.
-                                info.Description = des;
-                                info.TimeoutOffset = timeout;
+                                // LoadNode gets the reader after the attribute loop. A node with no
+                                // plugin name or an unknown one is skipped, and a null result adds
+                                // nothing.
+                                ComNodeInfo info = plugins[plugin].Plugin.LoadNode( reader );
+                                if ( info != null )
+                                {
+                                    // The description, timeout and enabled flag from this file
+                                    // overwrite anything LoadNode set.
+                                    info.Description = des;
+                                    info.TimeoutOffset = timeout;
 
-                                info.Enabled = act;
+                                    info.Enabled = act;
 
-                                nodeList.Add( info );
+                                    nodeList.Add( info );
+                                }
                             }
                         }
                     }
-                }
-                else if ( reader.NodeType == XmlNodeType.EndElement )
-                {
-                    if ( reader.Name == "calteza_config" )
+                    else if ( reader.NodeType == XmlNodeType.EndElement )
                     {
-                        start = false;
+                        if ( reader.Name == "calteza_config" )
+                        {
+                            start = false;
+                        }
                     }
                 }
             }
-
-            reader.Close();
+            finally
+            {
+                reader.Close();
+            }
 
             return nodeList;
         }

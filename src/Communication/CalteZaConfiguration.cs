@@ -199,6 +199,16 @@ namespace Calderix.Communication
 
         private void Com_ComStatusUpdate(object sender, EventArgs e)
         {
+            // Before Load there is no grid yet; Load adds every node then.
+            if (grid == null)
+                return;
+            // The rows are compared on the grid's thread, so an update that comes from another
+            // thread is posted there.
+            if (grid.InvokeRequired)
+            {
+                grid.BeginInvoke(new EventHandler(Com_ComStatusUpdate), sender, e);
+                return;
+            }
             // Only nodes with no row yet are passed on, so repeated status updates do not
             // duplicate rows. Existing rows pick up the new state through the shared object.
             List<ComNodeInfo> list = com.GetNodeInfoList();
@@ -728,96 +738,103 @@ namespace Calderix.Communication
         {
             // An existing file at this path is overwritten.
             XmlTextWriter xmlTextWriter = new XmlTextWriter(filename, Encoding.UTF8);
-            xmlTextWriter.WriteStartDocument();
-            xmlTextWriter.Formatting = Formatting.Indented;
-            xmlTextWriter.WriteStartElement("calteza_config");
-            if (!checkBoxDiscover.Checked)
+            // The writer is closed also when a write throws, so the file is not left open.
+            try
             {
-                xmlTextWriter.WriteStartAttribute("discover");
-                xmlTextWriter.WriteValue(checkBoxDiscover.Checked);
-                xmlTextWriter.WriteEndAttribute();
-            }
-
-            foreach (DataGridViewRow row in grid.Rows)
-            {
-                ComNodeInfo nodeInfo = row.Cells[cnStatus.Index].Value as ComNodeInfo;
-                if (nodeInfo != null)
+                xmlTextWriter.WriteStartDocument();
+                xmlTextWriter.Formatting = Formatting.Indented;
+                xmlTextWriter.WriteStartElement("calteza_config");
+                if (!checkBoxDiscover.Checked)
                 {
-                    bool enabled = false;
-                    string description = "";
-                    String discovered = "";
-                    int timeoutOffset = 0;
+                    xmlTextWriter.WriteStartAttribute("discover");
+                    xmlTextWriter.WriteValue(checkBoxDiscover.Checked);
+                    xmlTextWriter.WriteEndAttribute();
+                }
 
-                    try
+                foreach (DataGridViewRow row in grid.Rows)
+                {
+                    ComNodeInfo nodeInfo = row.Cells[cnStatus.Index].Value as ComNodeInfo;
+                    if (nodeInfo != null)
                     {
-                        discovered = (String)row.Cells[cnDiscovered.Index].Value;
-                    }
-                    catch
-                    {
-                    }
+                        bool enabled = false;
+                        string description = "";
+                        String discovered = "";
+                        int timeoutOffset = 0;
 
-                    // applyChanges passes saveAll false, so rows still marked "*" (discovered and
-                    // never touched) stay out of the config file. The Save button passes true and
-                    // writes every row. Clearing the mark through Keep, Enable, Disable,
-                    // description or timeout is what makes a discovered node persist.
-                    if ((discovered != "*") | saveAll)
-                    {
                         try
                         {
-                            enabled = (Boolean)row.Cells[cnEnabled.Index].Value;
-                        }
-                        catch
-                        {
-                        }
-                        try
-                        {
-                            description = (String)row.Cells[cnDescription.Index].Value;
-                        }
-                        catch
-                        {
-                        }
-                        try
-                        {
-                            timeoutOffset = (int)row.Cells[cnTimeoutOffset.Index].Value;
+                            discovered = (String)row.Cells[cnDiscovered.Index].Value;
                         }
                         catch
                         {
                         }
 
-                        xmlTextWriter.WriteStartElement("node");
-                        xmlTextWriter.WriteStartAttribute("plugin");
-                        xmlTextWriter.WriteValue(nodeInfo.Plugin);
-                        xmlTextWriter.WriteEndAttribute();
-                        // The "active" attribute carries the Enabled cell, not the live Active
-                        // state.
-                        xmlTextWriter.WriteStartAttribute("active");
-                        xmlTextWriter.WriteValue(enabled);
-                        xmlTextWriter.WriteEndAttribute();
-                        // An empty description and a timeout offset of zero or below are left out
-                        // of the node element.
-                        if (description != "")
+                        // applyChanges passes saveAll false, so rows still marked "*" (discovered and
+                        // never touched) stay out of the config file. The Save button passes true and
+                        // writes every row. Clearing the mark through Keep, Enable, Disable,
+                        // description or timeout is what makes a discovered node persist.
+                        if ((discovered != "*") | saveAll)
                         {
-                            xmlTextWriter.WriteStartAttribute("description");
-                            xmlTextWriter.WriteValue(description);
+                            try
+                            {
+                                enabled = (Boolean)row.Cells[cnEnabled.Index].Value;
+                            }
+                            catch
+                            {
+                            }
+                            try
+                            {
+                                description = (String)row.Cells[cnDescription.Index].Value;
+                            }
+                            catch
+                            {
+                            }
+                            try
+                            {
+                                timeoutOffset = (int)row.Cells[cnTimeoutOffset.Index].Value;
+                            }
+                            catch
+                            {
+                            }
+
+                            xmlTextWriter.WriteStartElement("node");
+                            xmlTextWriter.WriteStartAttribute("plugin");
+                            xmlTextWriter.WriteValue(nodeInfo.Plugin);
                             xmlTextWriter.WriteEndAttribute();
-                        }
-                        if (timeoutOffset > 0)
-                        {
-                            xmlTextWriter.WriteStartAttribute("timeout_offset");
-                            xmlTextWriter.WriteValue(timeoutOffset);
+                            // The "active" attribute carries the Enabled cell, not the live Active
+                            // state.
+                            xmlTextWriter.WriteStartAttribute("active");
+                            xmlTextWriter.WriteValue(enabled);
                             xmlTextWriter.WriteEndAttribute();
-                        }
+                            // An empty description and a timeout offset of zero or below are left out
+                            // of the node element.
+                            if (description != "")
+                            {
+                                xmlTextWriter.WriteStartAttribute("description");
+                                xmlTextWriter.WriteValue(description);
+                                xmlTextWriter.WriteEndAttribute();
+                            }
+                            if (timeoutOffset > 0)
+                            {
+                                xmlTextWriter.WriteStartAttribute("timeout_offset");
+                                xmlTextWriter.WriteValue(timeoutOffset);
+                                xmlTextWriter.WriteEndAttribute();
+                            }
 
-                        // The node writes its own plugin-specific content inside the node element
-                        // before it is closed.
-                        nodeInfo.SaveXML(xmlTextWriter);
-                        xmlTextWriter.WriteEndElement();
+                            // The node writes its own plugin-specific content inside the node element
+                            // before it is closed.
+                            nodeInfo.SaveXML(xmlTextWriter);
+                            xmlTextWriter.WriteEndElement();
+                        }
                     }
                 }
+                xmlTextWriter.WriteEndElement();
+                xmlTextWriter.Flush();
             }
-            xmlTextWriter.WriteEndElement();
-            xmlTextWriter.Flush();
-            xmlTextWriter.Close();
+            finally
+            {
+                xmlTextWriter.Close();
+            }
         }
 
         private void CalteZaConfiguration_FormClosed(object sender, FormClosedEventArgs e)

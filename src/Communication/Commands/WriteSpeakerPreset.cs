@@ -1,4 +1,5 @@
 using Calderix.Communication.Types;
+using System;
 
 namespace Calderix.Communication.Commands
 {
@@ -11,12 +12,16 @@ namespace Calderix.Communication.Commands
             sleepTime = 1000;
             timeout = 1000;
             // The payload is accepted only if it is 256 bytes long and byte 20 equals the index;
-            // otherwise no data or address is set.
+            // otherwise no package is built.
             if (speaker_data.Length == 256 && speaker_data[20] == (byte)index)
             {
                 data = speaker_data;
                 addr_msb = 0;
                 addr_lsb = (byte)index;
+            }
+            else
+            {
+                throw new Exception("Speaker preset data must be 256 bytes with the index at byte 20");
             }
         }
     }

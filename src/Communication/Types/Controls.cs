@@ -234,7 +234,7 @@ namespace Calderix.Communication.Types
                 }
 
                 // Temperature only counts when it is within -20 to 82.1; above 70 is an error, and
-                // above 60 is a warning only if nothing set 2 already.
+                // above 60 a warning. Each check keeps the worst result found so far.
                 if (TemperatureValid)
                 {
                     if (temperature > 70)
@@ -243,9 +243,7 @@ namespace Calderix.Communication.Types
                     }
                     else if (temperature > 60)
                     {
-                        // This warning can overwrite an error of 2 found in the amplifier loop;
-                        // later checks also replace the value rather than keep the worst.
-                        retVal = 1;
+                        retVal = Math.Max(retVal, 1);
                     }
                 }
 
@@ -260,7 +258,7 @@ namespace Calderix.Communication.Types
                     }
                     else if (voltage < voltage_min_orange)
                     {
-                        retVal = 1;
+                        retVal = Math.Max(retVal, 1);
                     }
                     else if (voltage > voltage_max_red)
                     {

@@ -45,8 +45,9 @@ namespace Calderix.Communication.Types
       set
       {
         // Compares against the combined state, so setting true while the master is off still goes
-        // through and turns the master back on.
-        if(this.On != value)
+        // through and turns the master back on, and against the band's own switch, so setting false
+        // while the master is off still switches the band off.
+        if(this.On != value || this.on != value)
         {
           lock (this.lockObject)
           {

@@ -82,11 +82,10 @@ namespace Calderix.Communication.Types
     public LineFocusParameters(int deviceAddr, int focusChannel, int function_index, int validFlags, double value, int flags)
       : base(typeof(SetLineFocusParameters), typeof(GetLineFocusParameters), deviceAddr, focusChannel, function_index, focusChannel, function_index, ChannelType.Focus)
     {
+      // The mask is assigned before Flags, so the constructor's flags are masked with it.
+      this.validFlags = (byte)validFlags;
       this.Value = value;
       this.Flags = flags;
-      // The mask is assigned after Flags has been set, so the constructor's flags were masked with
-      // the default 0xff, not with this mask.
-      this.validFlags = (byte)validFlags;
 
       this.initProvider();
     }

@@ -124,7 +124,10 @@ namespace Calderix.Communication.Types
 
             // The flags are replaced without setting Changed, and NewData is raised even when
             // nothing differs.
-            this.linkflags = link.LinkFlags;
+            lock (lockObject)
+            {
+                this.linkflags = link.LinkFlags;
+            }
 
             this.emitNewData();
         }

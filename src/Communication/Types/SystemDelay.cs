@@ -53,8 +53,8 @@ namespace Calderix.Communication.Types
 		//only for clone use
 		public SystemDelay(SystemDelay delay) : base(typeof(SetDelay),typeof(GetDelay),delay.DeviceAddr,delay.DspAddrMsb,0x01,delay.Channel,1, delay.ChannelType)
 		{
-			// maxDelay is not copied here, so a clone clamps to the default maximum even if the
-			// source used a different one.
+			// maxDelay is copied before Delay, which clamps against it.
+			this.maxDelay = delay.MaxDelay;
 			this.Delay = delay.Delay;
 			this.Flags = delay.Flags;
 		}

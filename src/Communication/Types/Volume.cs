@@ -89,13 +89,12 @@ namespace Calderix.Communication.Types
         /// <param name="volume">Copy data from this instance</param>
         public Volume(Volume volume)
             : base(typeof(SetVolume), typeof(GetVolume), volume.DeviceAddr,
-                volume.DspAddrMsb, volume.DspAddrMsb, volume.Channel,
+                volume.DspAddrMsb, volume.DspAddrLsb, volume.Channel,
                 volume.FunctionIndex, volume.ChannelType)
         {
-            // The copy passes DspAddrMsb for both DSP address arguments and does not copy
-            // hasMicPreAmp, so a copy reports no mic preamp.
             Gain = volume.Gain;
             Flags = volume.Flags;
+            this.hasMicPreAmp = volume.ChannelHasMicPreAmp;
         }
 
         /// <summary>

@@ -66,10 +66,9 @@ namespace Calderix.Communication.Types
         /// <param name="xover">Copy data from this object</param>
         public Xover(Xover xover)
             : base(typeof(SetXover), typeof(GetXover), xover.DeviceAddr,
-                xover.DspAddrMsb, xover.DspAddrLsb, xover.Channel, 0, ChannelType.None)
+                xover.DspAddrMsb, xover.DspAddrLsb, xover.Channel, 0, xover.ChannelType)
         {
-            // This copy passes function index 0 and ChannelType.None to the base; the index is
-            // restored from TypeInt, but the channel type is not copied.
+            // This copy passes function index 0 to the base; the index is restored from TypeInt.
             Type = xover.Type;
             index = TypeInt;
             this.On = xover.On;
