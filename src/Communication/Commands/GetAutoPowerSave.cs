@@ -9,7 +9,7 @@ namespace Calderix.Communication.Commands
 		/// is parsed by the decoder type.
 		/// </summary>
 		public GetAutoPowerSave(int deviceAddr, int retry = 2, int send_id = 0)
-			: base(deviceAddr, 10, 0, 0, 0xAA, retry, send_id)
+			: base(deviceAddr, FunctionCodes.DA_READ_FUNCTION_DATA, 0, 0, 0xAA, retry, send_id)
 		{
 			Priority = CalteZaPriority.Normal;
 			decoder = typeof(DecodedAutoPowerSave);

@@ -9,7 +9,7 @@ namespace Calderix.Communication.Commands
         /// DecodedDisplayLight.
         /// </summary>
         public GetDisplayLight(int deviceAddr, int retry = 2, int send_id = 0)
-            : base(deviceAddr, 10, 0, 0, 13, retry, send_id)
+            : base(deviceAddr, FunctionCodes.DA_READ_FUNCTION_DATA, 0, 0, 13, retry, send_id)
         {
             Priority = CalteZaPriority.Low;
             decoder = typeof(DecodedDisplayLight);

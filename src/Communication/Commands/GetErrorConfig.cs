@@ -8,7 +8,7 @@ namespace Calderix.Communication.Commands
         /// The address pair 1 and function_index must match SetErrorConfig to read the same entry.
         /// </summary>
         public GetErrorConfig(int deviceAddr, int function_index, int retry = 2, int send_id = 0)
-            : base(deviceAddr, 10, retry, send_id)
+            : base(deviceAddr, FunctionCodes.DA_READ_FUNCTION_DATA, retry, send_id)
         {
             decoder = typeof(DecodedErrorConfig);
             data = new byte[1];

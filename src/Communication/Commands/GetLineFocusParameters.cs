@@ -9,7 +9,7 @@ namespace Calderix.Communication.Commands
 		/// function in the address bytes.
 		/// </summary>
 		public GetLineFocusParameters(int deviceAddr, int channel, int function_index, int retry = 2, int send_id = 0)
-			: base(deviceAddr, 10, retry, send_id)
+			: base(deviceAddr, FunctionCodes.DA_READ_FUNCTION_DATA, retry, send_id)
 		{
 			data = new byte[1];
 			data[0] = 159;

@@ -9,7 +9,7 @@ namespace Calderix.Communication.Commands
 		/// No priority is set here, so the base default applies.
 		/// </summary>
 		public GetLock(int deviceAddr, int retry = 2, int send_id = 0)
-			: base(deviceAddr, 10, 0, 0, 16, retry, send_id)
+			: base(deviceAddr, FunctionCodes.DA_READ_FUNCTION_DATA, 0, 0, 16, retry, send_id)
 		{
 			decoder = typeof(DecodedLocks);
 		}

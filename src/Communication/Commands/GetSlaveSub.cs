@@ -8,7 +8,7 @@ namespace Calderix.Communication.Commands
 		/// A low-priority read with command 10 that names command 14 in its last argument.
 		/// </summary>
 		public GetSlaveSub(int deviceAddr, int retry = 2, int send_id = 0)
-			: base(deviceAddr, 10, 0, 0, 14, retry, send_id)
+			: base(deviceAddr, FunctionCodes.DA_READ_FUNCTION_DATA, 0, 0, 14, retry, send_id)
 		{
 			Priority = CalteZaPriority.Low;
 			decoder = typeof(DecodedSlaveSub);

@@ -9,7 +9,7 @@ namespace Calderix.Communication.Commands
 		/// data byte.
 		/// </summary>
 		public GetSpeakerPosition(int deviceAddr, int channel, int retry=2, int send_id = 0)
-			: base(deviceAddr, 10, retry, send_id)
+			: base(deviceAddr, FunctionCodes.DA_READ_FUNCTION_DATA, retry, send_id)
 		{
 			decoder = typeof(DecodedSpeakerPosition);
 			data = new byte[1];

@@ -8,7 +8,7 @@ namespace Calderix.Communication.Commands
 		/// A read with command 10 naming 0xAD, parsed by DecodedStackMate.
 		/// </summary>
 		public GetStackMate(int deviceAddr, int retry = 2, int send_id = 0)
-            : base(deviceAddr, 10, 0, 0, 0xAD, retry, send_id)
+            : base(deviceAddr, FunctionCodes.DA_READ_FUNCTION_DATA, 0, 0, 0xAD, retry, send_id)
 		{
 			Priority = CalteZaPriority.Normal;
 			decoder = typeof(DecodedStackMate);

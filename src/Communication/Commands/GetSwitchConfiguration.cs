@@ -9,7 +9,7 @@ namespace Calderix.Communication.Commands
 		/// SetSwitchConfiguration.
 		/// </summary>
 		public GetSwitchConfiguration(int deviceAddr, int number, int retry = 2, int send_id = 0)
-            : base(deviceAddr, 10, number, 0, 0xAB, retry, send_id)
+            : base(deviceAddr, FunctionCodes.DA_READ_FUNCTION_DATA, number, 0, 0xAB, retry, send_id)
 		{
 			Priority = CalteZaPriority.Normal;
 			decoder = typeof(DecodedSwitchConfiguration);

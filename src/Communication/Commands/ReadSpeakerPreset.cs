@@ -8,7 +8,7 @@ namespace Calderix.Communication.Commands
         /// With the decoder set to null, no decoder type parses the reply.
         /// </summary>
         public ReadSpeakerPreset(int deviceAddr, int index, int retry = 2, int send_id = 0 )
-            : base(deviceAddr, 10, 1, index, 51, retry, send_id)
+            : base(deviceAddr, FunctionCodes.DA_READ_FUNCTION_DATA, 1, index, 51, retry, send_id)
         {
             decoder = null;
         }
