@@ -3,7 +3,7 @@ namespace Calderix.Communication.Commands
     /// <summary>
     /// Command bytes and read targets of the CalteZa function commands. DA_READ_FUNCTION_DATA,
     /// DA_FILTER, DA_ROUTING, DA_XOVER, DA_DYNAMIC and DA_PASSWORD_LOCK are the values the commands
-    /// send as literals; the others were chosen, each distinct from every literal command byte and
+    /// send; the others were chosen, each distinct from every literal command byte and
     /// read target.
     /// </summary>
     public static class FunctionCodes

@@ -20,7 +20,7 @@ namespace Calderix.Communication.Commands
         /// <param name="flags">Class Mask</param>
         /// <param name="retry">Number of retries</param>
         public SetDynamic(int deviceAddr, int channels, Double limit, Double compress, Double ratio, int flags, int retry = 2, int send_id = 0)
-            : base(deviceAddr, (byte)0x83 /* Set dynamic command*/, retry, send_id)
+            : base(deviceAddr, FunctionCodes.DA_DYNAMIC /* Set dynamic command*/, retry, send_id)
         {
             this.Priority = CalteZaPriority.High;
             this.data = new byte[7];

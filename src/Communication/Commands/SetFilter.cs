@@ -21,7 +21,7 @@ namespace Calderix.Communication.Commands
         /// <param name="flags">Class Mask</param>
         /// <param name="retry">Number of retries</param>
         public SetFilter(int deviceAddr, int channels, int filterNr, int frequency, Double q, Double gain, int flags, int retry = 2, int send_id = 0)
-            : base(deviceAddr, (byte)0x80 /* Set filter command*/, retry, send_id)
+            : base(deviceAddr, FunctionCodes.DA_FILTER /* Set filter command*/, retry, send_id)
         {
             this.Priority = CalteZaPriority.High;
             this.data = new byte[7];

@@ -19,7 +19,7 @@ namespace Calderix.Communication.Commands
         /// <param name="flags">Class mask</param>
         /// <param name="retry"></param>
         public SetRouting(int deviceAddr, int channels, int function_index, double gain, int flags, int retry = 2, int send_id = 0)
-            : base(deviceAddr, (byte)0x81 /* set routing command*/, retry, send_id)
+            : base(deviceAddr, FunctionCodes.DA_ROUTING /* set routing command*/, retry, send_id)
         {
             this.Priority = CalteZaPriority.High;
             this.data = new byte[3];

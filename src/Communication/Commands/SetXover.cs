@@ -20,7 +20,7 @@ namespace Calderix.Communication.Commands
         /// <param name="flags">Class mask</param>
         /// <param name="retry">Number of retries</param>
         public SetXover(int deviceAddr, int channels, int function_index, int frequency, int type, int flags, int retry = 2, int send_id = 0)
-            : base(deviceAddr, (byte)0x82 /* set xover command*/, retry, send_id)
+            : base(deviceAddr, FunctionCodes.DA_XOVER /* set xover command*/, retry, send_id)
         {
             this.Priority = CalteZaPriority.High;
             this.data = new byte[4];
