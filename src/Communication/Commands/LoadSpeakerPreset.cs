@@ -45,20 +45,20 @@ namespace Calderix.Communication.Commands
             // otherwise no data is sent.
             if ((preset.CompanyId > 0) && (preset.SpeakerId > 0))
             {
-                WORD w = new WORD();
-                WORD sw = new WORD();
+                WORD versionWord = new WORD();
+                WORD speakerIdWord = new WORD();
 
-                sw.Word = preset.SpeakerId;
-                w.Word = preset.VersionWord;
+                speakerIdWord.Word = preset.SpeakerId;
+                versionWord.Word = preset.VersionWord;
 
                 // The five bytes are the company ID, then the speaker ID and the version word,
                 // each high byte first.
                 data = new byte[5];
                 data[0] = preset.CompanyId;
-                data[1] = sw.H;
-                data[2] = sw.L;
-                data[3] = w.H;
-                data[4] = w.L;
+                data[1] = speakerIdWord.H;
+                data[2] = speakerIdWord.L;
+                data[3] = versionWord.H;
+                data[4] = versionWord.L;
             }
         }
     }
