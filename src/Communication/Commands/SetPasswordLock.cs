@@ -30,13 +30,13 @@ namespace Calderix.Communication.Commands
                 // with zero padding.
                 this.data = new byte[16];
 
-                int l = password.Length;
-                if (l > 15)
+                int passwordLength = password.Length;
+                if (passwordLength > 15)
                 {
-                    l = 15;
+                    passwordLength = 15;
                 }
 
-                for (int i = 0; i < l; i++)
+                for (int i = 0; i < passwordLength; i++)
                 {
                     data[i + 1] = (byte)password[i];
                 }
