@@ -73,16 +73,16 @@ namespace Calderix.Communication.Types
         /// </summary>
         public override void Load(DataType data, DataTypeNewDataEventTrigger trigger)
         {
-            BitterAmpLoadImpedance obj = data as BitterAmpLoadImpedance;
-            if (obj == null)
+            BitterAmpLoadImpedance impedance = data as BitterAmpLoadImpedance;
+            if (impedance == null)
                 return;
 
             lock (lockObject)
             {
-                this.impCh1 = obj.ImpCh1;
-                this.validCh1 = obj.ValidCh1;
-                this.impCh2 = obj.ImpCh2;
-                this.validCh2 = obj.ValidCh2;
+                this.impCh1 = impedance.ImpCh1;
+                this.validCh1 = impedance.ValidCh1;
+                this.impCh2 = impedance.ImpCh2;
+                this.validCh2 = impedance.ValidCh2;
 
             }
 

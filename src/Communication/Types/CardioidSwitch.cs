@@ -49,12 +49,12 @@ namespace Calderix.Communication.Types
         /// </summary>
         public override void Load(DataType data, DataTypeNewDataEventTrigger trigger)
         {
-            CardioidSwitch obj = data as CardioidSwitch;
-            if (obj == null)
+            CardioidSwitch cardioidSwitch = data as CardioidSwitch;
+            if (cardioidSwitch == null)
                 return;
             lock (lockObject)
             {
-                this.on = obj.On;
+                this.on = cardioidSwitch.On;
             }
             emitNewData();
         }

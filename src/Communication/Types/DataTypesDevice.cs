@@ -196,13 +196,13 @@ namespace Calderix.Communication.Types
 		/// </summary>
 		public override void Load(DataType data, DataTypeNewDataEventTrigger trigger)
 		{
-			CurrentPreset dps = data as CurrentPreset;
-			if (dps == null) return;
+			CurrentPreset currentPreset = data as CurrentPreset;
+			if (currentPreset == null) return;
 
 			lock (lockObject)
 			{
-				name = dps.Name;
-				nr = dps.Nr;
+				name = currentPreset.Name;
+				nr = currentPreset.Nr;
 			}
 			emitNewData();
 		}

@@ -148,22 +148,22 @@ namespace Calderix.Communication.Types
         /// </summary>
         public override void Load(DataType data, DataTypeNewDataEventTrigger trigger)
         {
-            JalsatiaAmpStatus obj = data as JalsatiaAmpStatus;
-            if (obj == null)
+            JalsatiaAmpStatus ampStatus = data as JalsatiaAmpStatus;
+            if (ampStatus == null)
                 return;
 
             lock (lockObject)
             {
-                this.ampAcStatus = obj.AmpAcStatus;
+                this.ampAcStatus = ampStatus.AmpAcStatus;
 
-                this.protectCh1 = obj.ProtectCh1;
-                this.protectCh2 = obj.ProtectCh2;
-                this.clipCh1 = obj.ClipCh1;
-                this.clipCh2 = obj.ClipCh2;
-                this.shortCh1 = obj.ShortCh1;
-                this.shortCh2 = obj.ShortCh2;
-                this.openCh1 = obj.OpenCh1;
-                this.openCh2 = obj.OpenCh2;
+                this.protectCh1 = ampStatus.ProtectCh1;
+                this.protectCh2 = ampStatus.ProtectCh2;
+                this.clipCh1 = ampStatus.ClipCh1;
+                this.clipCh2 = ampStatus.ClipCh2;
+                this.shortCh1 = ampStatus.ShortCh1;
+                this.shortCh2 = ampStatus.ShortCh2;
+                this.openCh1 = ampStatus.OpenCh1;
+                this.openCh2 = ampStatus.OpenCh2;
             }
 
 

@@ -52,14 +52,14 @@ namespace Calderix.Communication.Types
         /// </summary>
         public override void Load(DataType data, DataTypeNewDataEventTrigger trigger)
         {
-            JalsatiaAmpTemperature obj = data as JalsatiaAmpTemperature;
-            if (obj == null)
+            JalsatiaAmpTemperature ampTemperature = data as JalsatiaAmpTemperature;
+            if (ampTemperature == null)
                 return;
 
             lock (lockObject)
             {
-                this.tempCh1 = obj.TempCh1;
-                this.tempCh2 = obj.TempCh2;
+                this.tempCh1 = ampTemperature.TempCh1;
+                this.tempCh2 = ampTemperature.TempCh2;
             }
 
 
