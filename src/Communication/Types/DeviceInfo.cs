@@ -98,8 +98,7 @@ namespace Calderix.Communication.Types
       {
         // Weights 1024/256/1 overlap, so distinct versions can share a value (1.0.0 and 0.4.0 both
         // give 1024); use it only to test for zero or for a rough ordering.
-        int value = this.versionH * 1024 + this.versionL * 256 + this.versionM;
-        return value;
+        return this.versionH * 1024 + this.versionL * 256 + this.versionM;
       }
     }
     #endregion

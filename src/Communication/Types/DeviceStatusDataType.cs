@@ -104,9 +104,7 @@ namespace Calderix.Communication.Types
     {
       get
       {
-        byte[] version = { info.VersionH, info.VersionL, info.VersionM };
-
-        return version;
+        return new byte[] { info.VersionH, info.VersionL, info.VersionM };
       }
     }
     #endregion
