@@ -174,11 +174,11 @@ namespace Calderix.Communication.Types
           case VAL_ANGLE:
             return MaxAngle;
           case VAL_BEAM:
-            return 90;
+            return MaxBeam;
           case VAL_HIGHPASS:
             return MaxFreq;
           case VAL_GAIN:
-            return 0;
+            return MaxGain;
           case VAL_CENTER:
             return MaxPercent;
           case VAL_DELAY_OFFSET:
@@ -227,7 +227,7 @@ namespace Calderix.Communication.Types
               break;
 
             case VAL_BEAM:
-              valueToSet = RangeControl.MinMax(value, MinBeam, 90);
+              valueToSet = RangeControl.MinMax(value, MinBeam, MaxBeam);
               break;
 
             case VAL_HIGHPASS:
@@ -235,7 +235,7 @@ namespace Calderix.Communication.Types
               break;
 
             case VAL_GAIN:
-              valueToSet = RangeControl.MinMax(value, MinGain, 0);
+              valueToSet = RangeControl.MinMax(value, MinGain, MaxGain);
               break;
 
             case VAL_CENTER:
@@ -243,7 +243,7 @@ namespace Calderix.Communication.Types
               break;
 
             case VAL_DELAY_OFFSET:
-              valueToSet = RangeControl.MinMax(value, 0, 90);
+              valueToSet = RangeControl.MinMax(value, MinDelayOffset, MaxDelayOffset);
               break;
 
             case VAL_PREANGLE:

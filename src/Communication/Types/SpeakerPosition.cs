@@ -133,7 +133,7 @@ namespace Calderix.Communication.Types
 
       // Any loaded axis outside 0..MAX_SPEAKER_POS rejects the whole position, so the current
       // values stay and no event is raised.
-      if (s.X >= 0 && s.Y >= 0 && s.Z >= 0 && s.X <= MAX_SPEAKER_POS && s.Y <= MAX_SPEAKER_POS && s.Z <= MAX_SPEAKER_POS)
+      if (s.X >= MIN_SPEAKER_POS && s.Y >= MIN_SPEAKER_POS && s.Z >= MIN_SPEAKER_POS && s.X <= MAX_SPEAKER_POS && s.Y <= MAX_SPEAKER_POS && s.Z <= MAX_SPEAKER_POS)
       {
         lock (this.lockObject)
         {
