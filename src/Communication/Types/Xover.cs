@@ -170,7 +170,7 @@ namespace Calderix.Communication.Types
             {
                 // HighPass maps to 1 and every other type maps to 2; this matches the values the
                 // setter accepts.
-                if ((int)Type == (int)XoverType.HighPass)
+                if (Type == XoverType.HighPass)
                 {
                     return 1;
                 }
@@ -247,7 +247,7 @@ namespace Calderix.Communication.Types
         public override string GetDescription()
         {
             // The plain "xover" text is used only for a Type that is neither HighPass nor LowPass.
-            if ((int)Type == (int)XoverType.HighPass)
+            if (Type == XoverType.HighPass)
             {
                 return this.ChannelType.ToString() + " " +
                         String.Format("xover highpass channel {0}", this.Channel);
