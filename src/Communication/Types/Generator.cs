@@ -80,7 +80,7 @@ namespace Calderix.Communication.Types
       {
         if (Flags == 0x01)
         {
-          return true; ;
+          return true;
         }
         else
         {
