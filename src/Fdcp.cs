@@ -34,17 +34,17 @@ namespace Calderix
                 buf = new byte[600];
                 receivedBytes = new byte[600];
 
-                icr = 0;
-                cb = false;
+                receiveIndex = 0;
+                escapePending = false;
             }
             #endregion
             #region Global variables
-            private int ic, icr;
+            private int writeIndex, receiveIndex;
             private int receivedBytesCount;
             private int remoteAddr;
             private byte[] buf;
             private byte[] receivedBytes;
-            private bool cb;
+            private bool escapePending;
             public event FdcpAcknowledgeEventHandler OnAcknowledge;
             #endregion
 
@@ -58,15 +58,15 @@ namespace Calderix
                 switch (b)
                 {
                     case 0xF0:
-                        this.buf[this.ic++] = 0xFF;
-                        this.buf[this.ic++] = 0x00;
+                        this.buf[this.writeIndex++] = 0xFF;
+                        this.buf[this.writeIndex++] = 0x00;
                         break;
                     case 0xFF:
-                        this.buf[this.ic++] = 0xFF;
-                        this.buf[this.ic++] = 0x01;
+                        this.buf[this.writeIndex++] = 0xFF;
+                        this.buf[this.writeIndex++] = 0x01;
                         break;
                     default:
-                        this.buf[this.ic++] = b;
+                        this.buf[this.writeIndex++] = b;
                         break;
                 }
             }
@@ -86,8 +86,8 @@ namespace Calderix
 
                 lock (this.buf)
                 {
-                    this.ic = 0;
-                    buf[ic++] = 0xF0;
+                    this.writeIndex = 0;
+                    buf[writeIndex++] = 0xF0;
                     encode(deviceId);
                     encode((byte)dataCount);
                     encode(command);
@@ -107,8 +107,8 @@ namespace Calderix
                         encode(data[i]);
                     }
 
-                    outData = new byte[ic];
-                    Array.Copy(this.buf, outData, ic);
+                    outData = new byte[writeIndex];
+                    Array.Copy(this.buf, outData, writeIndex);
                 }
 
                 return outData;
@@ -125,28 +125,28 @@ namespace Calderix
                 {
                     // A chunk that would bring the buffer to 600 bytes or more is ignored
                     // entirely, and the escape state is left as it was.
-                    if (received_bytes.Length + icr < 600)
+                    if (received_bytes.Length + receiveIndex < 600)
                     {
                         for (int i = 0; i < received_bytes.Length; i++)
                         {
                             // A pending escape consumes this byte: 00 restores 0xF0, 01 restores
                             // 0xFF, and anything else is dropped.
-                            if (cb)
+                            if (escapePending)
                             {
                                 switch (received_bytes[i])
                                 {
                                     case 0x00:
-                                        this.receivedBytes[this.icr++] = 0xF0;
+                                        this.receivedBytes[this.receiveIndex++] = 0xF0;
                                         break;
                                     case 0x01:
-                                        this.receivedBytes[this.icr++] = 0xFF;
+                                        this.receivedBytes[this.receiveIndex++] = 0xFF;
                                         break;
                                 }
-                                this.cb = false;
+                                this.escapePending = false;
                             }
                             else if (received_bytes[i] == 0xFF)
                             {
-                                this.cb = true;
+                                this.escapePending = true;
                             }
                             else if (received_bytes[i] == 0xF0)
                             {
@@ -155,11 +155,11 @@ namespace Calderix
                                 // four ReceivedBytes. With nothing gathered, as at the very first
                                 // start byte, no event is raised. Every frame of the chunk is
                                 // kept.
-                                if (this.icr > 0)
+                                if (this.receiveIndex > 0)
                                 {
-                                    this.receivedBytesCount = this.icr - 1;
+                                    this.receivedBytesCount = this.receiveIndex - 1;
                                     this.remoteAddr = this.receivedBytes[receivedBytesCount];
-                                    this.icr = 0;
+                                    this.receiveIndex = 0;
 
                                     FdcpAcknowledgeEventArgs args = new FdcpAcknowledgeEventArgs();
                                     args.RemoteAddr = this.receivedBytes[receivedBytesCount];
@@ -170,7 +170,7 @@ namespace Calderix
                             }
                             else
                             {
-                                this.receivedBytes[icr++] = received_bytes[i];
+                                this.receivedBytes[receiveIndex++] = received_bytes[i];
                             }
                         }
                     }
@@ -195,8 +195,8 @@ namespace Calderix
             {
                 lock (this.buf)
                 {
-                    this.icr = 0;
-                    this.cb = false;
+                    this.receiveIndex = 0;
+                    this.escapePending = false;
                 }
             }
             #endregion
