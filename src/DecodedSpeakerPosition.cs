@@ -40,7 +40,7 @@ namespace Calderix
                     int z = (int)s.Word;
 
                     // Speaker index
-                    int speakerIndex = (int)pkg.ADR_MSB;
+                    int speakerIndex = pkg.ADR_MSB;
 
                     // Save the speaker positions
                     this.dataType = new Calderix.Communication.Types.SpeakerPosition(pkg.DeviceAddr, speakerIndex, x, y, z);

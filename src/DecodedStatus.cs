@@ -15,8 +15,8 @@ namespace Calderix
             public DecodedStatus(ReceivedDataPackage pkg)
                 : base(pkg)
             {
-                int add_msb = (int)pkg.ADR_MSB;
-                int add_lsb = (int)pkg.ADR_LSB;
+                int add_msb = pkg.ADR_MSB;
+                int add_lsb = pkg.ADR_LSB;
                 // SentData must hold at least one byte, or this throws before any decoding.
                 int function = (int)pkg.SentData[0];
 
