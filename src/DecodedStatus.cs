@@ -8,29 +8,29 @@ namespace Calderix
     {
         /// <summary>
         /// Status reply decoder. ADR_MSB selects the data format, and the first byte of the sent
-        /// request is kept as the function.
+        /// request is kept as the target.
         /// </summary>
         public class DecodedStatus : DecodedDataPackge
         {
             public DecodedStatus(ReceivedDataPackage pkg)
                 : base(pkg)
             {
-                int add_msb = pkg.ADR_MSB;
-                int add_lsb = pkg.ADR_LSB;
+                int function = pkg.ADR_MSB;
+                int index = pkg.ADR_LSB;
                 // SentData must hold at least one byte, or this throws before any decoding.
-                int function = (int)pkg.SentData[0];
+                int target = (int)pkg.SentData[0];
 
                 // Addresses 1, 2 and 5 carry one raw flag byte. Any other length and address
                 // combination leaves dataType unassigned by this constructor and dataValid false.
-                if (pkg.Data.Length == 1 && ((add_msb >= 1 && add_msb <= 2) || (add_msb == 5)))
+                if (pkg.Data.Length == 1 && ((function >= 1 && function <= 2) || (function == 5)))
                 {
                     int flags = (int)pkg.Data[0];
-                    this.dataType = new Calderix.Communication.Types.Status(pkg.DeviceAddr, add_msb, add_lsb, function, flags);
+                    this.dataType = new Calderix.Communication.Types.Status(pkg.DeviceAddr, function, index, target, flags);
                     this.dataValid = true;
                 }
                 else if (pkg.Data.Length == 2)
                 {
-                    if (add_msb >= 3 && add_msb <= 4)
+                    if (function >= 3 && function <= 4)
                     {
                         SIGNED_WORD s = new SIGNED_WORD();
                         s.H = pkg.Data[0];
@@ -39,10 +39,10 @@ namespace Calderix
                         // Addresses 3 and 4 carry a word in hundredths, so a Word of 2345 gives
                         // 23.45.
                         double data = ((double)s.Word / 100d);
-                        this.dataType = new Calderix.Communication.Types.Status(pkg.DeviceAddr, add_msb, add_lsb, function, data);
+                        this.dataType = new Calderix.Communication.Types.Status(pkg.DeviceAddr, function, index, target, data);
                         this.dataValid = true;
                     }
-                    else if(add_msb == 6)
+                    else if(function == 6)
                     {
                         SIGNED_WORD s = new SIGNED_WORD();
                         s.H = pkg.Data[0];
@@ -51,7 +51,7 @@ namespace Calderix
                         // Address 6 carries tenths, so a Word of 235 gives 23.5, printed by
                         // ToString as 23.50.
                         double data = ((double)s.Word / 10d);
-                        this.dataType = new Calderix.Communication.Types.Status(pkg.DeviceAddr, add_msb, add_lsb, function, data);
+                        this.dataType = new Calderix.Communication.Types.Status(pkg.DeviceAddr, function, index, target, data);
                         this.dataValid = true;
                     }
                 }
