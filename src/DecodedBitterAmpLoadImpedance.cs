@@ -59,14 +59,14 @@ namespace Calderix
             {
                 if (this.dataValid)
                 {
-                    Calderix.Communication.Types.BitterAmpLoadImpedance lir = (Calderix.Communication.Types.BitterAmpLoadImpedance)this.dataType;
+                    Calderix.Communication.Types.BitterAmpLoadImpedance loadImpedance = (Calderix.Communication.Types.BitterAmpLoadImpedance)this.dataType;
                     string retValue = "Ch1 impedance: ";
 
                     // An invalid channel prints "n/a" instead of its number, while the package as
                     // a whole still counts as valid.
-                    if (lir.ValidCh1)
+                    if (loadImpedance.ValidCh1)
                     {
-                        retValue = retValue + lir.ImpCh1.ToString();
+                        retValue = retValue + loadImpedance.ImpCh1.ToString();
                     }
                     else
                     {
@@ -74,9 +74,9 @@ namespace Calderix
                     }
 
                     retValue = retValue + " Ch2 impedance: ";
-                    if (lir.ValidCh2)
+                    if (loadImpedance.ValidCh2)
                     {
-                        retValue = retValue + lir.ImpCh2.ToString();
+                        retValue = retValue + loadImpedance.ImpCh2.ToString();
                     }
                     else
                     {
