@@ -22,7 +22,7 @@ namespace Calderix
 
                 // Addresses 1, 2 and 5 carry one raw flag byte. Any other length and address
                 // combination leaves dataType unassigned by this constructor and dataValid false.
-                if (pkg.Data.Length == 1 && ((function >= 1 && function <= 2) || (function == 5)))
+                if (pkg.Data.Length == 1 && ((function >= (int)Types.StatusType.FirstOutput && function <= (int)Types.StatusType.SecondOutput) || (function == 5)))
                 {
                     int flags = (int)pkg.Data[0];
                     this.dataType = new Calderix.Communication.Types.Status(pkg.DeviceAddr, function, index, target, flags);
@@ -68,7 +68,7 @@ namespace Calderix
 
                 if (this.dataValid)
                 {
-                    if ((_Status.Function >= 1 && _Status.Function <= 2) || (_Status.Function == 5))
+                    if ((_Status.Function >= (int)Types.StatusType.FirstOutput && _Status.Function <= (int)Types.StatusType.SecondOutput) || (_Status.Function == 5))
                     {
                         return "Flags: 0x" + string.Format("{0:X2}", _Status.Flags);
                     }
