@@ -55,9 +55,9 @@ namespace Calderix
                     {
                         val = 0;
                     }
-                    if (val > 1000)
+                    if (val > ComNodeInfo.MAX_TIMEOUT_OFFSET)
                     {
-                        val = 1000;
+                        val = ComNodeInfo.MAX_TIMEOUT_OFFSET;
                     }
                     return val;
                 }
