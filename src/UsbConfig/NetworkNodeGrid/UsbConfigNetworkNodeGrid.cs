@@ -32,12 +32,12 @@ namespace Calderix.UsbConfig.NetworkNodeGrid
         }
 
         UsbConfigDevice device;
-        Column mode;
+        Column column;
 
-        public NetworkNodeEntry(UsbConfigDevice device, Column mode)
+        public NetworkNodeEntry(UsbConfigDevice device, Column column)
         {
             this.device = device;
-            this.mode = mode;
+            this.column = column;
         }
 
         public UsbConfigDevice Device { get { return device; } }
@@ -46,7 +46,7 @@ namespace Calderix.UsbConfig.NetworkNodeGrid
         {
             if (device != null)
             {
-                switch(mode)
+                switch(column)
                 {
                     case Column.Device:
                         return device.Name;
