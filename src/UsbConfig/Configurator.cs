@@ -215,7 +215,7 @@ namespace Calderix.UsbConfig
             // A line-status event is handled first; pending data is read on every wake, because the
             // auto-reset handle signals once for a line-status change and data together.
             uint n = 0;
-            uint received = 0;
+            uint eventType = 0;
             byte lineStatus = 0;
 
             while (run)
@@ -230,11 +230,11 @@ namespace Calderix.UsbConfig
                     lock (lockObject)
                     {
                         n = 0;
-                        received = 0;
+                        eventType = 0;
                         bool break_received = false;
 
-                        ftdi.GetEventType(ref received);
-                        if ((received & FTDI.FT_EVENTS.FT_EVENT_LINE_STATUS) == FTDI.FT_EVENTS.FT_EVENT_LINE_STATUS)
+                        ftdi.GetEventType(ref eventType);
+                        if ((eventType & FTDI.FT_EVENTS.FT_EVENT_LINE_STATUS) == FTDI.FT_EVENTS.FT_EVENT_LINE_STATUS)
                         {
 
                             if (ftdi.GetLineStatus(ref lineStatus) == FTDI.FT_STATUS.FT_OK)
