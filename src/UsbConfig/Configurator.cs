@@ -271,9 +271,9 @@ namespace Calderix.UsbConfig
                         }
                         if (ftdi.GetRxBytesAvailable(ref n) == FTDI.FT_STATUS.FT_OK && n > 0)
                         {
-                            byte[] byteArray = new byte[n];
+                            byte[] data = new byte[n];
                             uint read = 0;
-                            if (ftdi.Read(byteArray, n, ref read) == FTDI.FT_STATUS.FT_OK)
+                            if (ftdi.Read(data, n, ref read) == FTDI.FT_STATUS.FT_OK)
                             {
                                 // A short read drops the bytes silently; a failed read closes
                                 // the device.
@@ -281,7 +281,7 @@ namespace Calderix.UsbConfig
                                 {
                                     FtdiRxEventHandler eh = Received;
                                     if (eh != null)
-                                        eh(this, new FtdiRxEventArgs(byteArray));
+                                        eh(this, new FtdiRxEventArgs(data));
                                 }
                             }
                             else
