@@ -250,14 +250,14 @@ namespace Calderix.UsbConfig
         private void updateUsbConfigList()
         {
             FtdiEnumeration devEnum = new FtdiEnumeration();
-            List<FtdiAdapterInfo> l = devEnum.GetFtdiAdapterList();
+            List<FtdiAdapterInfo> adapters = devEnum.GetFtdiAdapterList();
 
             // A null list means enumeration failed; the known devices and the status text are left
             // unchanged.
-            if (l == null)
+            if (adapters == null)
                 return;
 
-            foreach (FtdiAdapterInfo fai in l)
+            foreach (FtdiAdapterInfo fai in adapters)
             {
                 // ContainsKey then TryAdd is not atomic, but TryAdd still refuses a duplicate
                 // serial.
