@@ -355,8 +355,7 @@ namespace Calderix.UsbConfig
             {
                 if (grid.InvokeRequired)
                 {
-                    GridAddDelegate d = new GridAddDelegate(gridAddRows);
-                    grid.BeginInvoke(d, new object[] { data });
+                    grid.BeginInvoke(new GridAddDelegate(gridAddRows), new object[] { data });
                 }
                 else
                 {
