@@ -334,7 +334,7 @@ namespace Calderix.UsbConfig
                         {
                             // The XON/XOFF characters are passed but not used, because flow
                             // control is off.
-                            status = ftdi.SetFlowControl(FTDI.FT_FLOW_CONTROL.FT_FLOW_NONE, 0x11, 0x013);
+                            status = ftdi.SetFlowControl(FTDI.FT_FLOW_CONTROL.FT_FLOW_NONE, 0x11, 0x13);
                             if (status != FTDI.FT_STATUS.FT_OK)
                             {
                                 return false;
