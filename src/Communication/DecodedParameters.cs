@@ -640,11 +640,11 @@ namespace Calderix.Communication {
                 presetNr = (int)(pkg.Data[0]); // preset number from 0 to 100
                 // Byte 0 is unsigned, so only the upper bound can fail: 101..255 are rejected.
                 if (presetNr <= 100 && presetNr >= 0) {
-                    System.Text.StringBuilder sb001 = new System.Text.StringBuilder();
+                    System.Text.StringBuilder nameBuilder = new System.Text.StringBuilder();
                     for (int i = 2; i < 18; i++) {
-                        sb001.Append((char)pkg.Data[i]);
+                        nameBuilder.Append((char)pkg.Data[i]);
                     }
-                    dataType = new Types.PresetName(pkg.DeviceAddr, presetNr, sb001.ToString());
+                    dataType = new Types.PresetName(pkg.DeviceAddr, presetNr, nameBuilder.ToString());
                     dataValid = true;
                 }
             }
@@ -682,11 +682,11 @@ namespace Calderix.Communication {
                 int presetNr;
                 presetNr = (int)(pkg.Data[0]); // preset number from 0 to 100
                 if ((presetNr <= 100) && (presetNr >= 0)) {
-                    System.Text.StringBuilder sb001 = new System.Text.StringBuilder();
+                    System.Text.StringBuilder nameBuilder = new System.Text.StringBuilder();
                     for (int i = 2; i < 18; i++) {
-                        sb001.Append((char)pkg.Data[i]);
+                        nameBuilder.Append((char)pkg.Data[i]);
                     }
-                    dataType = new Types.CurrentPresetName(pkg.DeviceAddr, presetNr, sb001.ToString());
+                    dataType = new Types.CurrentPresetName(pkg.DeviceAddr, presetNr, nameBuilder.ToString());
                     dataValid = true;
                 }
             } if (dataType == null) {
@@ -717,11 +717,11 @@ namespace Calderix.Communication {
                 int presetNr;
                 presetNr = (int)(pkg.Data[0]); // preset number from 0 to 100
                 if ((presetNr <= 100) && (presetNr >= 0)) {
-                    System.Text.StringBuilder sb001 = new System.Text.StringBuilder();
+                    System.Text.StringBuilder nameBuilder = new System.Text.StringBuilder();
                     for (int i = 2; i < 18; i++) {
-                        sb001.Append((char)pkg.Data[i]);
+                        nameBuilder.Append((char)pkg.Data[i]);
                     }
-                    dataType = new Types.CurrentPreset(pkg.DeviceAddr, presetNr, sb001.ToString());
+                    dataType = new Types.CurrentPreset(pkg.DeviceAddr, presetNr, nameBuilder.ToString());
                     dataValid = true;
                 }
             }
@@ -759,11 +759,11 @@ namespace Calderix.Communication {
                 // Speaker presets accept 1..100, so 0 is rejected here, unlike the other preset
                 // decoders, which accept 0..100.
                 if ((presetNr <= 100) && (presetNr >= 1)) {
-                    System.Text.StringBuilder sb001 = new System.Text.StringBuilder();
+                    System.Text.StringBuilder nameBuilder = new System.Text.StringBuilder();
                     for (int i = 2; i < 18; i++) {
-                        sb001.Append((char)pkg.Data[i]);
+                        nameBuilder.Append((char)pkg.Data[i]);
                     }
-                    dataType = new Types.SpeakerPresetName(pkg.DeviceAddr, presetNr, sb001.ToString());
+                    dataType = new Types.SpeakerPresetName(pkg.DeviceAddr, presetNr, nameBuilder.ToString());
                     dataValid = true;
                 }
             }
@@ -771,16 +771,16 @@ namespace Calderix.Communication {
                 int presetNr;
                 presetNr = (int)(pkg.Data[20]); // preset number from 1 to 100
                 if ((presetNr <= 100) && (presetNr >= 1)) {
-                    System.Text.StringBuilder sb001 = new System.Text.StringBuilder();
+                    System.Text.StringBuilder nameBuilder = new System.Text.StringBuilder();
                     for (int i = 22; i < 38; i++) {
-                        sb001.Append((char)pkg.Data[i]);
+                        nameBuilder.Append((char)pkg.Data[i]);
                     }
                     // Bytes 4-5 form a big-endian unsigned word (H first); bytes 3, 6 and 7 are
                     // passed through raw.
                     WORD xoverData = new WORD();
                     xoverData.H = pkg.Data[4];
                     xoverData.L = pkg.Data[5];
-                    dataType = new Types.SpeakerPresetName(pkg.DeviceAddr, presetNr, sb001.ToString(), pkg.Data[3], xoverData.Word, pkg.Data[6], pkg.Data[7]);
+                    dataType = new Types.SpeakerPresetName(pkg.DeviceAddr, presetNr, nameBuilder.ToString(), pkg.Data[3], xoverData.Word, pkg.Data[6], pkg.Data[7]);
                     dataValid = true;
                 }
             }
@@ -818,11 +818,11 @@ namespace Calderix.Communication {
                 int presetNr;
                 presetNr = (int)(pkg.Data[0]); // preset number from 0 to 100
                 if ((presetNr <= 100) && (presetNr >= 0)) {
-                    System.Text.StringBuilder sb001 = new System.Text.StringBuilder();
+                    System.Text.StringBuilder nameBuilder = new System.Text.StringBuilder();
                     for (int i = 2; i < 18; i++) {
-                        sb001.Append((char)pkg.Data[i]);
+                        nameBuilder.Append((char)pkg.Data[i]);
                     }
-                    dataType = new Types.CurrentSpeakerPresetName(pkg.DeviceAddr, pkg.ADR_MSB, 0, presetNr, sb001.ToString());
+                    dataType = new Types.CurrentSpeakerPresetName(pkg.DeviceAddr, pkg.ADR_MSB, 0, presetNr, nameBuilder.ToString());
                     dataValid = true;
                 }
             }
@@ -830,14 +830,14 @@ namespace Calderix.Communication {
                 int presetNr;
                 presetNr = (int)(pkg.Data[20]); // preset number from 0 to 100
                 if ((presetNr <= 100) && (presetNr >= 0)) {
-                    System.Text.StringBuilder sb001 = new System.Text.StringBuilder();
+                    System.Text.StringBuilder nameBuilder = new System.Text.StringBuilder();
                     for (int i = 22; i < 38; i++) {
-                        sb001.Append((char)pkg.Data[i]);
+                        nameBuilder.Append((char)pkg.Data[i]);
                     }
                     WORD xoverData = new WORD();
                     xoverData.H = pkg.Data[4];
                     xoverData.L = pkg.Data[5];
-                    dataType = new Types.CurrentSpeakerPresetName(pkg.DeviceAddr, pkg.ADR_MSB, 0, presetNr, sb001.ToString(), pkg.Data[3], xoverData.Word, pkg.Data[6], pkg.Data[7], pkg.Data[11]);
+                    dataType = new Types.CurrentSpeakerPresetName(pkg.DeviceAddr, pkg.ADR_MSB, 0, presetNr, nameBuilder.ToString(), pkg.Data[3], xoverData.Word, pkg.Data[6], pkg.Data[7], pkg.Data[11]);
                     dataValid = true;
                 }
             }
@@ -871,9 +871,9 @@ namespace Calderix.Communication {
                 int presetNr;
                 presetNr = (int)(pkg.Data[0]); // preset number from 0 to 100
                 if ((presetNr <= 100) && (presetNr >= 0)) {
-                    System.Text.StringBuilder sb001 = new System.Text.StringBuilder();
+                    System.Text.StringBuilder nameBuilder = new System.Text.StringBuilder();
                     for (int i = 2; i < 18; i++) {
-                        sb001.Append((char)pkg.Data[i]);
+                        nameBuilder.Append((char)pkg.Data[i]);
                     }
                     SIGNED_WORD signedWordData = new SIGNED_WORD();
                     signedWordData.H = pkg.Data[18];
@@ -884,7 +884,7 @@ namespace Calderix.Communication {
                     signedWordData.L = pkg.Data[21];
                     // The delay is not scaled, unlike the gain just above.
                     int delay = signedWordData.Word;
-                    dataType = new Types.CurrentAmplifierPreset(pkg.DeviceAddr, pkg.ADR_MSB, 0, presetNr, sb001.ToString(), delay, gain);
+                    dataType = new Types.CurrentAmplifierPreset(pkg.DeviceAddr, pkg.ADR_MSB, 0, presetNr, nameBuilder.ToString(), delay, gain);
                     dataValid = true;
                 }
             }
@@ -916,9 +916,9 @@ namespace Calderix.Communication {
                 int presetNr;
                 presetNr = (int)(pkg.Data[0]); // preset number from 0 to 100
                 if ((presetNr <= 100) && (presetNr >= 0)) {
-                    System.Text.StringBuilder sb001 = new System.Text.StringBuilder();
+                    System.Text.StringBuilder nameBuilder = new System.Text.StringBuilder();
                     for (int i = 2; i < 18; i++) {
-                        sb001.Append((char)pkg.Data[i]);
+                        nameBuilder.Append((char)pkg.Data[i]);
                     }
                     SIGNED_WORD signedWordData = new SIGNED_WORD();
                     signedWordData.H = pkg.Data[18];
@@ -928,7 +928,7 @@ namespace Calderix.Communication {
                     signedWordData.H = pkg.Data[20];
                     signedWordData.L = pkg.Data[21];
                     int delay = signedWordData.Word;
-                    dataType = new Types.AmplifierPreset(pkg.DeviceAddr, presetNr, sb001.ToString(), delay, gain);
+                    dataType = new Types.AmplifierPreset(pkg.DeviceAddr, presetNr, nameBuilder.ToString(), delay, gain);
                     dataValid = true;
                 }
             }
@@ -963,24 +963,24 @@ namespace Calderix.Communication {
         public DecodedDeviceAlias(ReceivedDataPackage pkg)
             : base(pkg) {
             if (pkg.Data.Length == 20) {
-                System.Text.StringBuilder sb001 = new System.Text.StringBuilder();
+                System.Text.StringBuilder nameBuilder = new System.Text.StringBuilder();
                 // Inside a character class '|' is a literal, so this pattern also admits '|' along
                 // with letters, digits, '.', ',' and space. Each byte is tested alone, so IsMatch
                 // is true only when that single character is in the class.
-                System.Text.RegularExpressions.Regex regex001 = new System.Text.RegularExpressions.Regex("[A-Z|a-z|0-9|.|,| ]");
+                System.Text.RegularExpressions.Regex allowedChars = new System.Text.RegularExpressions.Regex("[A-Z|a-z|0-9|.|,| ]");
                 // Only the 16 bytes at indices 2..17 form the alias; bytes 0, 1, 18 and 19 of the
                 // 20-byte payload are not read here.
                 for (int i = 2; i < 18; i++) {
                     // 0x2D is tested separately because the class holds no '-'. Any other byte
                     // becomes a space, so the alias always has exactly 16 characters and a blank
                     // alias is 16 spaces rather than "".
-                    if (regex001.IsMatch(new string((char) pkg.Data[i], 1 )) || pkg.Data[i] == 0x2D) {
-                        sb001.Append((char)pkg.Data[i]);
+                    if (allowedChars.IsMatch(new string((char) pkg.Data[i], 1 )) || pkg.Data[i] == 0x2D) {
+                        nameBuilder.Append((char)pkg.Data[i]);
                     } else {
-                        sb001.Append((char)' ');
+                        nameBuilder.Append((char)' ');
                     }
                 }
-                dataType = new Types.DeviceAlias(pkg.DeviceAddr, sb001.ToString());
+                dataType = new Types.DeviceAlias(pkg.DeviceAddr, nameBuilder.ToString());
                 dataValid = true;
             } else {
                 // dataValid is not set on this path, so it keeps whatever value the base class
@@ -1018,19 +1018,19 @@ namespace Calderix.Communication {
 
         public DecodedChannelName(ReceivedDataPackage pkg) : base(pkg) {
             if (pkg.Data.Length == 20) {
-                System.Text.StringBuilder sb001 = new System.Text.StringBuilder();
-                System.Text.RegularExpressions.Regex regex001 = new System.Text.RegularExpressions.Regex("[A-Z|a-z|0-9|.|,| ]");
+                System.Text.StringBuilder nameBuilder = new System.Text.StringBuilder();
+                System.Text.RegularExpressions.Regex allowedChars = new System.Text.RegularExpressions.Regex("[A-Z|a-z|0-9|.|,| ]");
                 for (int i = 2; i < 18; i++) {
                     // Same filter as the device alias: letters, digits, '.', ',', space, '|' and
                     // '-' (0x2D) are kept, and every other byte becomes a space, so the name is
                     // always 16 characters.
-                    if (regex001.IsMatch(new string((char) pkg.Data[i], 1)) || pkg.Data[i] == 0x2D) {
-                        sb001.Append((char)pkg.Data[i]);
+                    if (allowedChars.IsMatch(new string((char) pkg.Data[i], 1)) || pkg.Data[i] == 0x2D) {
+                        nameBuilder.Append((char)pkg.Data[i]);
                     } else {
-                        sb001.Append((char)' ');
+                        nameBuilder.Append((char)' ');
                     }
                 }
-                dataType = new Types.ChannelName(pkg.DeviceAddr, pkg.ADR_MSB, 0, sb001.ToString(), Types.ChannelType.Readback);
+                dataType = new Types.ChannelName(pkg.DeviceAddr, pkg.ADR_MSB, 0, nameBuilder.ToString(), Types.ChannelType.Readback);
                 dataValid = true;
             } else {
                 // Here too dataValid is left at the base-class value.
