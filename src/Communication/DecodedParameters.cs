@@ -977,7 +977,7 @@ namespace Calderix.Communication {
                     if (allowedChars.IsMatch(new string((char) pkg.Data[i], 1 )) || pkg.Data[i] == 0x2D) {
                         nameBuilder.Append((char)pkg.Data[i]);
                     } else {
-                        nameBuilder.Append((char)' ');
+                        nameBuilder.Append(' ');
                     }
                 }
                 dataType = new Types.DeviceAlias(pkg.DeviceAddr, nameBuilder.ToString());
@@ -1027,7 +1027,7 @@ namespace Calderix.Communication {
                     if (allowedChars.IsMatch(new string((char) pkg.Data[i], 1)) || pkg.Data[i] == 0x2D) {
                         nameBuilder.Append((char)pkg.Data[i]);
                     } else {
-                        nameBuilder.Append((char)' ');
+                        nameBuilder.Append(' ');
                     }
                 }
                 dataType = new Types.ChannelName(pkg.DeviceAddr, pkg.ADR_MSB, 0, nameBuilder.ToString(), Types.ChannelType.Readback);
