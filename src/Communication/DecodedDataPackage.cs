@@ -171,13 +171,13 @@ namespace Calderix.Communication
             if (pkg.Data.Length == 4)
             {
                 // Bytes 0-2 hold a big-endian count and byte 3 the mode; 00 01 2C gives 300.
-                int temp = (pkg.Data[0] << 16);
-                temp += (pkg.Data[1] << 8);
-                temp += (pkg.Data[2]);
+                int operatingTime = (pkg.Data[0] << 16);
+                operatingTime += (pkg.Data[1] << 8);
+                operatingTime += (pkg.Data[2]);
 
                 int mode = pkg.Data[3];
 
-                dataType = new OperatingTime(pkg.DeviceAddr, temp, mode);
+                dataType = new OperatingTime(pkg.DeviceAddr, operatingTime, mode);
 
                 dataValid = true;
             }

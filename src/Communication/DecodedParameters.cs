@@ -328,9 +328,9 @@ namespace Calderix.Communication {
                 signedWordData.L = pkg.Data[1];
                 // The main angle comes in signed tenths of a degree, for example 0xFF9C giving
                 // -10.0.
-                double gradient = signedWordData.Word;
-                gradient /= 10;
-                dataType = new Types.PositionSensor(pkg.DeviceAddr, gradient);
+                double mainAngle = signedWordData.Word;
+                mainAngle /= 10;
+                dataType = new Types.PositionSensor(pkg.DeviceAddr, mainAngle);
                 dataValid = true;
             } else {
                 dataType = new Types.PositionSensor(pkg.DeviceAddr, 0);
@@ -514,8 +514,8 @@ namespace Calderix.Communication {
                 // giving 12.34 ms. The maximum is 655.35 ms.
                 double delay = wordData.Word;
                 delay /= 100f;
-                int OnOff = pkg.Data[2];
-                dataType = new Types.SystemDelay(pkg.DeviceAddr, pkg.ADR_MSB, 0, delay, OnOff, Types.ChannelType.Readback);
+                int onOff = pkg.Data[2];
+                dataType = new Types.SystemDelay(pkg.DeviceAddr, pkg.ADR_MSB, 0, delay, onOff, Types.ChannelType.Readback);
                 dataValid = true;
             } else {
                 dataType = new Types.SystemDelay(pkg.DeviceAddr, pkg.ADR_MSB, 0, 0, 0, Types.ChannelType.Readback);
