@@ -639,7 +639,7 @@ namespace Calderix.Communication {
                 int presetNr;
                 presetNr = (int)(pkg.Data[0]); // preset number from 0 to 100
                 // Byte 0 is unsigned, so only the upper bound can fail: 101..255 are rejected.
-                if (presetNr <= 100 && presetNr >= 0) {
+                if (presetNr <= Types.PresetName.MaxNr && presetNr >= Types.PresetName.MinNr) {
                     System.Text.StringBuilder nameBuilder = new System.Text.StringBuilder();
                     for (int i = 2; i < 18; i++) {
                         nameBuilder.Append((char)pkg.Data[i]);
@@ -681,7 +681,7 @@ namespace Calderix.Communication {
             if (pkg.Data.Length == 20) {
                 int presetNr;
                 presetNr = (int)(pkg.Data[0]); // preset number from 0 to 100
-                if ((presetNr <= 100) && (presetNr >= 0)) {
+                if ((presetNr <= Types.CurrentPresetName.MaxNr) && (presetNr >= Types.CurrentPresetName.MinNr)) {
                     System.Text.StringBuilder nameBuilder = new System.Text.StringBuilder();
                     for (int i = 2; i < 18; i++) {
                         nameBuilder.Append((char)pkg.Data[i]);
@@ -716,7 +716,7 @@ namespace Calderix.Communication {
             if (pkg.Data.Length == 20) {
                 int presetNr;
                 presetNr = (int)(pkg.Data[0]); // preset number from 0 to 100
-                if ((presetNr <= 100) && (presetNr >= 0)) {
+                if ((presetNr <= Types.CurrentPreset.MaxNr) && (presetNr >= Types.CurrentPreset.MinNr)) {
                     System.Text.StringBuilder nameBuilder = new System.Text.StringBuilder();
                     for (int i = 2; i < 18; i++) {
                         nameBuilder.Append((char)pkg.Data[i]);
@@ -758,7 +758,7 @@ namespace Calderix.Communication {
                 presetNr = (int)(pkg.Data[0]); // preset number from 1 to 100
                 // Speaker presets accept 1..100, so 0 is rejected here, unlike the other preset
                 // decoders, which accept 0..100.
-                if ((presetNr <= 100) && (presetNr >= 1)) {
+                if ((presetNr <= Types.SpeakerPresetName.MaxNr) && (presetNr >= Types.SpeakerPresetName.MinNr)) {
                     System.Text.StringBuilder nameBuilder = new System.Text.StringBuilder();
                     for (int i = 2; i < 18; i++) {
                         nameBuilder.Append((char)pkg.Data[i]);
@@ -770,7 +770,7 @@ namespace Calderix.Communication {
             else if (pkg.Data.Length == 40) {
                 int presetNr;
                 presetNr = (int)(pkg.Data[20]); // preset number from 1 to 100
-                if ((presetNr <= 100) && (presetNr >= 1)) {
+                if ((presetNr <= Types.SpeakerPresetName.MaxNr) && (presetNr >= Types.SpeakerPresetName.MinNr)) {
                     System.Text.StringBuilder nameBuilder = new System.Text.StringBuilder();
                     for (int i = 22; i < 38; i++) {
                         nameBuilder.Append((char)pkg.Data[i]);
@@ -817,7 +817,7 @@ namespace Calderix.Communication {
             if (pkg.Data.Length == 20) {
                 int presetNr;
                 presetNr = (int)(pkg.Data[0]); // preset number from 0 to 100
-                if ((presetNr <= 100) && (presetNr >= 0)) {
+                if ((presetNr <= Types.CurrentSpeakerPresetName.MaxNr) && (presetNr >= Types.CurrentSpeakerPresetName.MinNr)) {
                     System.Text.StringBuilder nameBuilder = new System.Text.StringBuilder();
                     for (int i = 2; i < 18; i++) {
                         nameBuilder.Append((char)pkg.Data[i]);
@@ -829,7 +829,7 @@ namespace Calderix.Communication {
             else if (pkg.Data.Length == 40) {
                 int presetNr;
                 presetNr = (int)(pkg.Data[20]); // preset number from 0 to 100
-                if ((presetNr <= 100) && (presetNr >= 0)) {
+                if ((presetNr <= Types.CurrentSpeakerPresetName.MaxNr) && (presetNr >= Types.CurrentSpeakerPresetName.MinNr)) {
                     System.Text.StringBuilder nameBuilder = new System.Text.StringBuilder();
                     for (int i = 22; i < 38; i++) {
                         nameBuilder.Append((char)pkg.Data[i]);
@@ -870,7 +870,7 @@ namespace Calderix.Communication {
             if (pkg.Data.Length == 32) {
                 int presetNr;
                 presetNr = (int)(pkg.Data[0]); // preset number from 0 to 100
-                if ((presetNr <= 100) && (presetNr >= 0)) {
+                if ((presetNr <= Types.CurrentAmplifierPreset.MaxNr) && (presetNr >= Types.CurrentAmplifierPreset.MinNr)) {
                     System.Text.StringBuilder nameBuilder = new System.Text.StringBuilder();
                     for (int i = 2; i < 18; i++) {
                         nameBuilder.Append((char)pkg.Data[i]);
@@ -915,7 +915,7 @@ namespace Calderix.Communication {
             if (pkg.Data.Length == 32) {
                 int presetNr;
                 presetNr = (int)(pkg.Data[0]); // preset number from 0 to 100
-                if ((presetNr <= 100) && (presetNr >= 0)) {
+                if ((presetNr <= Types.AmplifierPreset.MaxNr) && (presetNr >= Types.AmplifierPreset.MinNr)) {
                     System.Text.StringBuilder nameBuilder = new System.Text.StringBuilder();
                     for (int i = 2; i < 18; i++) {
                         nameBuilder.Append((char)pkg.Data[i]);
