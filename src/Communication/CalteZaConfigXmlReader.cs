@@ -83,9 +83,7 @@ namespace Calderix.Communication
 
                             while ( reader.MoveToNextAttribute() )
                             {
-                                string atName = reader.Name;
-
-                                switch ( atName )
+                                switch ( reader.Name )
                                 {
                                     case "discover":
                                         try
