@@ -104,9 +104,9 @@ namespace Calderix.Communication
                         {
                             string plugin = null;
                             bool drop = false;
-                            string des = "";
-                            bool act = true;
-                            int timeout = 0;
+                            string description = "";
+                            bool active = true;
+                            int timeoutOffset = 0;
 
                             // attributes from given plugin 
                             while ( reader.MoveToNextAttribute() )
@@ -119,7 +119,7 @@ namespace Calderix.Communication
                                 {
                                     try
                                     {
-                                        act = Convert.ToBoolean( reader.Value );
+                                        active = Convert.ToBoolean( reader.Value );
                                     }
                                     catch (Exception )
                                     {
@@ -131,35 +131,35 @@ namespace Calderix.Communication
                                 }
                                 else if ( reader.Name == "description" )
                                 {
-                                    des = reader.Value.Trim();
+                                    description = reader.Value.Trim();
                                     // Descriptions are trimmed and cut to 40 characters. A
                                     // 50-character text keeps its first 40.
-                                    if ( des.Length > MAX_DESCRIPTION_LENGTH )
+                                    if ( description.Length > MAX_DESCRIPTION_LENGTH )
                                     {
-                                        des = des.Substring( 0, MAX_DESCRIPTION_LENGTH );
+                                        description = description.Substring( 0, MAX_DESCRIPTION_LENGTH );
                                     }
                                 }
                                 else if ( reader.Name == "timeout_offset" )
                                 {
                                     try
                                     {
-                                        timeout = Convert.ToInt32( reader.Value );
+                                        timeoutOffset = Convert.ToInt32( reader.Value );
                                     }
                                     catch
                                     {
-                                        timeout = 0;
+                                        timeoutOffset = 0;
                                     }
 
                                     // timeout_offset is clamped to 0..1000, and unparsable text gives
                                     // 0. For example, "1500" becomes 1000 and "-5" becomes 0.
-                                    if ( timeout < 0 )
+                                    if ( timeoutOffset < 0 )
                                     {
-                                        timeout = 0;
+                                        timeoutOffset = 0;
                                     }
 
-                                    if ( timeout > 1000 )
+                                    if ( timeoutOffset > 1000 )
                                     {
-                                        timeout = 1000;
+                                        timeoutOffset = 1000;
                                     }
                                 }
 
@@ -176,10 +176,10 @@ namespace Calderix.Communication
                                 {
                                     // The description, timeout and enabled flag from this file
                                     // overwrite anything LoadNode set.
-                                    info.Description = des;
-                                    info.TimeoutOffset = timeout;
+                                    info.Description = description;
+                                    info.TimeoutOffset = timeoutOffset;
 
-                                    info.Enabled = act;
+                                    info.Enabled = active;
 
                                     nodeList.Add( info );
                                 }
