@@ -157,9 +157,9 @@ namespace Calderix.Communication
                                         timeoutOffset = 0;
                                     }
 
-                                    if ( timeoutOffset > 1000 )
+                                    if ( timeoutOffset > ComNodeInfo.MAX_TIMEOUT_OFFSET )
                                     {
-                                        timeoutOffset = 1000;
+                                        timeoutOffset = ComNodeInfo.MAX_TIMEOUT_OFFSET;
                                     }
                                 }
 
