@@ -406,9 +406,9 @@ namespace Calderix.Communication
                     description = dialog.Description.Trim();
                     // Descriptions are trimmed and capped at 40 characters. For example, a
                     // 55-character entry keeps its first 40.
-                    if (description.Length > 40)
+                    if (description.Length > CalteZaConfigXmlReader.MAX_DESCRIPTION_LENGTH)
                     {
-                        description = description.Substring(0,40);
+                        description = description.Substring(0,CalteZaConfigXmlReader.MAX_DESCRIPTION_LENGTH);
                     }
                     row.Cells[cnDescription.Index].Value = description;
                     row.Cells[cnDiscovered.Index].Value = "";
