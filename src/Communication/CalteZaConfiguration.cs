@@ -219,10 +219,10 @@ namespace Calderix.Communication
                 ComNodeInfo nodeInfo = ni;
                 foreach (DataGridViewRow row in grid.Rows)
                 {
-                    ComNodeInfo include = row.Cells[cnStatus.Index].Value as ComNodeInfo;
-                    if (include != null)
+                    ComNodeInfo rowNodeInfo = row.Cells[cnStatus.Index].Value as ComNodeInfo;
+                    if (rowNodeInfo != null)
                     {
-                        if (include.IsEqualNode(nodeInfo))
+                        if (rowNodeInfo.IsEqualNode(nodeInfo))
                         {
                             nodeInfo = null;
                         }
@@ -303,19 +303,19 @@ namespace Calderix.Communication
 
         private ToolStripDropDown addNodeMenu()
         {
-            ToolStripDropDown menuItem = new ToolStripDropDown();
+            ToolStripDropDown dropDown = new ToolStripDropDown();
             // Keys are plugin names; the same key is looked up from ComNodeInfo.Plugin when nodes
             // are applied. The Tag carries the plugin entry to the click handler.
-            foreach (string pluginDescription in plugins.Keys)
+            foreach (string pluginName in plugins.Keys)
             {
                 ToolStripMenuItem item = new ToolStripMenuItem(String.Format("{0} ({1})",
-                    plugins[pluginDescription].Description,
-                    pluginDescription));
-                item.Tag = plugins[pluginDescription];
+                    plugins[pluginName].Description,
+                    pluginName));
+                item.Tag = plugins[pluginName];
                 item.Click += new EventHandler(menuItemAddNode_Click);
-                menuItem.Items.Add(item);
+                dropDown.Items.Add(item);
             }
-            return menuItem;
+            return dropDown;
         }
 
         private void menuItemAddNode_Click(object sender, EventArgs e)
@@ -331,27 +331,27 @@ namespace Calderix.Communication
             List<ComNodeInfo> nodeInfoList = pluginInfo.Plugin.CreateNodesForm();
             List<ComNodeInfo> comList = com.GetNodeInfoList();
 
-            foreach (ComNodeInfo nodeInfo1 in nodeInfoList)
+            foreach (ComNodeInfo createdNodeInfo in nodeInfoList)
             {
-                ComNodeInfo nodeInfo = nodeInfo1;
+                ComNodeInfo nodeInfo = createdNodeInfo;
                 // Enabled is forced only on the plugin-created object. When an existing comm node
                 // replaces it, the row shows that node's own Enabled value.
                 nodeInfo.Enabled = true;
-                foreach (ComNodeInfo ni2 in comList)
+                foreach (ComNodeInfo comNodeInfo in comList)
                 {
                     // The object the comm layer already tracks is used so the status column shows
                     // its live state.
-                    if (ni2.IsEqualNode(nodeInfo))
+                    if (comNodeInfo.IsEqualNode(nodeInfo))
                     {
-                        nodeInfo = ni2;
+                        nodeInfo = comNodeInfo;
                     }
                 }
                 foreach (DataGridViewRow row in grid.Rows)
                 {
-                    ComNodeInfo include = row.Cells[cnStatus.Index].Value as ComNodeInfo;
-                    if (include != null)
+                    ComNodeInfo rowNodeInfo = row.Cells[cnStatus.Index].Value as ComNodeInfo;
+                    if (rowNodeInfo != null)
                     {
-                        if (include.IsEqualNode(nodeInfo))
+                        if (rowNodeInfo.IsEqualNode(nodeInfo))
                         {
                             // A node already in the grid is skipped, whichever object it came
                             // from.
@@ -361,10 +361,10 @@ namespace Calderix.Communication
                 }
                 if (nodeInfo != null)
                 {
-                    int id = gridAddRow(nodeInfo);
+                    int rowIndex = gridAddRow(nodeInfo);
                     // The description entered in the plugin form overrides the one on the
                     // substituted comm node.
-                    grid.Rows[id].Cells[cnDescription.Index].Value = nodeInfo1.Description;
+                    grid.Rows[rowIndex].Cells[cnDescription.Index].Value = createdNodeInfo.Description;
                 }
             }
         }
@@ -700,24 +700,24 @@ namespace Calderix.Communication
             // Loading replaces every row rather than merging.
             grid.Rows.Clear();
             List<ComNodeInfo> comList = com.GetNodeInfoList();
-            foreach (ComNodeInfo internalNodeInfo in loadedComNodeList)
+            foreach (ComNodeInfo loadedNodeInfo in loadedComNodeList)
             {
                 // A node the comm layer already knows is shown through its live object, so its
                 // Enabled cell comes from that object. The file supplies only the description and
                 // timeout offset.
-                ComNodeInfo nodeInfo = internalNodeInfo;
+                ComNodeInfo nodeInfo = loadedNodeInfo;
                 foreach (ComNodeInfo ni in comList)
                 {
-                    if (ni.IsEqualNode(internalNodeInfo))
+                    if (ni.IsEqualNode(loadedNodeInfo))
                     {
                         nodeInfo = ni;
                     }
                 }
-                int id = gridAddRow(nodeInfo);
-                grid.Rows[id].Cells[cnDescription.Index].Value = internalNodeInfo.Description;
-                grid.Rows[id].Cells[cnTimeoutOffset.Index].Value = internalNodeInfo.TimeoutOffset;
+                int rowIndex = gridAddRow(nodeInfo);
+                grid.Rows[rowIndex].Cells[cnDescription.Index].Value = loadedNodeInfo.Description;
+                grid.Rows[rowIndex].Cells[cnTimeoutOffset.Index].Value = loadedNodeInfo.TimeoutOffset;
                 // Loaded rows are unmarked so that applying writes them back to the config file.
-                grid.Rows[id].Cells[cnDiscovered.Index].Value = "";
+                grid.Rows[rowIndex].Cells[cnDiscovered.Index].Value = "";
             }
         }
 
@@ -886,7 +886,7 @@ namespace Calderix.Communication
 
         private void updateNodes()
         {
-            List<ComNodeInfo> grideNodeInfoList = new List<ComNodeInfo>();
+            List<ComNodeInfo> gridNodeInfoList = new List<ComNodeInfo>();
             List<ComNodeInfo> newNodeInfoList = new List<ComNodeInfo>();
             List<ComNodeInfo> inactiveNodeInfoList = new List<ComNodeInfo>();
 
@@ -939,23 +939,23 @@ namespace Calderix.Communication
                     ni.Enabled = enabled;
                     ni.Description = description;
                     ni.TimeoutOffset = timeoutOffset;
-                    grideNodeInfoList.Add(ni);
+                    gridNodeInfoList.Add(ni);
                 }
             }
 
             List<ComNodeInfo> comList = com.GetNodeInfoList();
 
-            foreach (ComNodeInfo nodeInfo in grideNodeInfoList)
+            foreach (ComNodeInfo nodeInfo in gridNodeInfoList)
             {
                 ComNodeInfo internalNodeInfo = null;
-                foreach (ComNodeInfo i in comList)
+                foreach (ComNodeInfo comNodeInfo in comList)
                 {
                     // For a node the comm layer already has, only the description is copied across
                     // here. Only nodes with no match go to AddNode. The loop does not stop early,
                     // so the last match wins.
-                    if (i.IsEqualNode(nodeInfo))
+                    if (comNodeInfo.IsEqualNode(nodeInfo))
                     {
-                        internalNodeInfo = i;
+                        internalNodeInfo = comNodeInfo;
                         internalNodeInfo.Description = nodeInfo.Description;
                     }
                 }
@@ -966,20 +966,20 @@ namespace Calderix.Communication
             }
 
             // find deleted node infos
-            foreach (ComNodeInfo ni1 in comList)
+            foreach (ComNodeInfo comNodeInfo in comList)
             {
-                bool found = true;
-                foreach (ComNodeInfo ni2 in grideNodeInfoList)
+                bool deleted = true;
+                foreach (ComNodeInfo gridNodeInfo in gridNodeInfoList)
                 {
-                    if (ni2.IsEqualNode(ni1))
+                    if (gridNodeInfo.IsEqualNode(comNodeInfo))
                     {
-                        found = false;
+                        deleted = false;
                     }
                 }
-                if (found)
+                if (deleted)
                 {
-                    ni1.Enabled = false;
-                    inactiveNodeInfoList.Add(ni1);
+                    comNodeInfo.Enabled = false;
+                    inactiveNodeInfoList.Add(comNodeInfo);
                 }
             }
 
