@@ -494,8 +494,7 @@ namespace Calderix.Communication
                 // grid's thread. BeginInvoke does not wait for the rows to be added.
                 if (grid.InvokeRequired)
                 {
-                    GridAddDelegate d = new GridAddDelegate(addLines);
-                    grid.BeginInvoke(d, new object[] { nodeInfoList });
+                    grid.BeginInvoke(new GridAddDelegate(addLines), new object[] { nodeInfoList });
                 }
                 else
                 {
