@@ -186,13 +186,13 @@ namespace Calderix.Communication
 
         private void initPlugins()
         {
-            foreach(ComPluginInfo ci in plugins.Values)
+            foreach(ComPluginInfo pluginInfo in plugins.Values)
             {
-                ci.Plugin.Init();
+                pluginInfo.Plugin.Init();
 
-                ci.Plugin.NewNode += new NodeChangedEventHandler(Plugin_NewNode);
-                ci.Plugin.ClearNode += new NodeChangedEventHandler(Plugin_ClearNode);
-                ci.Plugin.StatusChanged += new EventHandler(Plugin_StatusChanged);
+                pluginInfo.Plugin.NewNode += new NodeChangedEventHandler(Plugin_NewNode);
+                pluginInfo.Plugin.ClearNode += new NodeChangedEventHandler(Plugin_ClearNode);
+                pluginInfo.Plugin.StatusChanged += new EventHandler(Plugin_StatusChanged);
             }
         }
 
@@ -206,20 +206,20 @@ namespace Calderix.Communication
             // Discovery mode is applied before Run, so each plugin starts in the configured mode.
             setdiscoverNodes();
 
-            foreach (ComPluginInfo ci in plugins.Values)
-                ci.Plugin.Run();
+            foreach (ComPluginInfo pluginInfo in plugins.Values)
+                pluginInfo.Plugin.Run();
 
             offlineNode.Run();
         }
 
         private void setdiscoverNodes()
         {
-            foreach (ComPluginInfo ci in plugins.Values)
+            foreach (ComPluginInfo pluginInfo in plugins.Values)
             {
                 if (discoverNodes)
-                    ci.Plugin.EnableDiscoverNodes();
+                    pluginInfo.Plugin.EnableDiscoverNodes();
                 else
-                    ci.Plugin.DisableDiscoverNodes();
+                    pluginInfo.Plugin.DisableDiscoverNodes();
             }
         }
 
@@ -466,8 +466,8 @@ namespace Calderix.Communication
 
         public void QueryNodes()
         {
-            foreach (ComPluginInfo ci in plugins.Values)
-                ci.Plugin.QueryNodes();
+            foreach (ComPluginInfo pluginInfo in plugins.Values)
+                pluginInfo.Plugin.QueryNodes();
         }
 
         /// <summary>
@@ -480,8 +480,8 @@ namespace Calderix.Communication
                 usbConfigForm.DeviceArrived();
             else
             {
-                foreach (ComPluginInfo ci in plugins.Values)
-                    ci.Plugin.UsbDeviceArrived();
+                foreach (ComPluginInfo pluginInfo in plugins.Values)
+                    pluginInfo.Plugin.UsbDeviceArrived();
             }
         }
 
@@ -491,8 +491,8 @@ namespace Calderix.Communication
                 usbConfigForm.DeviceRemoved();
             else
             {
-                foreach (ComPluginInfo ci in plugins.Values)
-                    ci.Plugin.UsbDeviceRemoved();
+                foreach (ComPluginInfo pluginInfo in plugins.Values)
+                    pluginInfo.Plugin.UsbDeviceRemoved();
             }
         }
 
@@ -519,8 +519,8 @@ namespace Calderix.Communication
 
         public void Close()
         {
-            foreach (ComPluginInfo ci in plugins.Values)
-                ci.Plugin.DisableDiscoverNodes();
+            foreach (ComPluginInfo pluginInfo in plugins.Values)
+                pluginInfo.Plugin.DisableDiscoverNodes();
             
             lock(comList)
                 foreach (ComNode node in comList)
@@ -535,10 +535,10 @@ namespace Calderix.Communication
         {
             // Open only enables discovery. It never disables it, because Close has already
             // disabled it for every plugin.
-            foreach (ComPluginInfo ci in plugins.Values)
+            foreach (ComPluginInfo pluginInfo in plugins.Values)
             {
                 if(discoverNodes)
-                    ci.Plugin.EnableDiscoverNodes();
+                    pluginInfo.Plugin.EnableDiscoverNodes();
             }
 
             lock(comList)
