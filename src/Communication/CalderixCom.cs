@@ -164,7 +164,7 @@ namespace Calderix.Communication
                 if (value != discoverNodes)
                 {
                     discoverNodes = value;
-                    setdiscoverNodes();
+                    setDiscoverNodes();
                 }
             }
 
@@ -204,7 +204,7 @@ namespace Calderix.Communication
         private void runPlugins()
         {
             // Discovery mode is applied before Run, so each plugin starts in the configured mode.
-            setdiscoverNodes();
+            setDiscoverNodes();
 
             foreach (ComPluginInfo pluginInfo in plugins.Values)
                 pluginInfo.Plugin.Run();
@@ -212,7 +212,7 @@ namespace Calderix.Communication
             offlineNode.Run();
         }
 
-        private void setdiscoverNodes()
+        private void setDiscoverNodes()
         {
             foreach (ComPluginInfo pluginInfo in plugins.Values)
             {
