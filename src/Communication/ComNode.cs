@@ -118,45 +118,45 @@ namespace Calderix.Communication
                 DecodedDeviceInfo deviceInfo = new DecodedDeviceInfo(new ReceivedDataPackage(sentData, receivedData));
                 if (deviceInfo.DataValid)
                 {
-                    ComDevice di = deviceFromDeviceAddr(deviceInfo.DataType.DeviceAddr);
-                    if (di != null)
+                    ComDevice device = deviceFromDeviceAddr(deviceInfo.DataType.DeviceAddr);
+                    if (device != null)
                     {
-                        di.Ack(deviceInfo.DeviceInfo);
+                        device.Ack(deviceInfo.DeviceInfo);
                     }
                     else
                     {
                         SystemLog.Instance.WriteLine("New device found " + deviceInfo.DataType.ToString());
 
-                        di = new ComDevice(deviceInfo.DeviceInfo, this.comNodeInfo);
-                        di.Ack((int)deviceInfo.DeviceInfo.DeviceClass);
+                        device = new ComDevice(deviceInfo.DeviceInfo, this.comNodeInfo);
+                        device.Ack((int)deviceInfo.DeviceInfo.DeviceClass);
 
-                        NewDeviceCheckEventArgs ndcea = new NewDeviceCheckEventArgs(di.Status);
+                        NewDeviceCheckEventArgs checkArgs = new NewDeviceCheckEventArgs(device.Status);
                         if (NewDeviceCheck != null)
                         {
-                            NewDeviceCheck(this, ndcea);
+                            NewDeviceCheck(this, checkArgs);
                         }
 
                         // NewDeviceCheck can reject the new device or hand back a replacement to
                         // register in its place.
-                        if (ndcea.OK)
+                        if (checkArgs.OK)
                         {
                             // TryAdd fails if the address was registered meanwhile; then NewDevice
                             // is not raised.
-                            if (devices.TryAdd(di.DeviceAddr, di))
+                            if (devices.TryAdd(device.DeviceAddr, device))
                             {
-                                di.StatusChanged += device_StatusChanged;
+                                device.StatusChanged += device_StatusChanged;
                                 if (NewDevice != null)
                                 {
-                                    NewDevice(this, new NewDeviceEventArgs(di.Status));
+                                    NewDevice(this, new NewDeviceEventArgs(device.Status));
                                 }
                             }
                         }
                         else
                         {
-                            if (ndcea.ReplaceDevice != null)
+                            if (checkArgs.ReplaceDevice != null)
                             {
-                                devices.TryAdd(ndcea.ReplaceDevice.DeviceAddr, ndcea.ReplaceDevice);
-                                ndcea.ReplaceDevice.Ack((int)deviceInfo.DeviceInfo.DeviceClass);
+                                devices.TryAdd(checkArgs.ReplaceDevice.DeviceAddr, checkArgs.ReplaceDevice);
+                                checkArgs.ReplaceDevice.Ack((int)deviceInfo.DeviceInfo.DeviceClass);
                             }
                         }
                     }
@@ -169,10 +169,10 @@ namespace Calderix.Communication
 
                 if (DataReceived != null)
                 {
-                    DataReceivedEventArgs drea = new DataReceivedEventArgs(new ReceivedDataPackage(sentData, receivedData));
-                    DataReceived(comNodeInfo, drea);
+                    DataReceivedEventArgs receivedArgs = new DataReceivedEventArgs(new ReceivedDataPackage(sentData, receivedData));
+                    DataReceived(comNodeInfo, receivedArgs);
                     // With no DataReceived handler the address stays 0 and no ping is recorded.
-                    deviceAddr = drea.Data.DeviceAddr;
+                    deviceAddr = receivedArgs.Data.DeviceAddr;
                 }
             }
 
@@ -406,7 +406,7 @@ namespace Calderix.Communication
         private void sendLoop()
         {
             int startLoopId;
-            ComDevice di = null;
+            ComDevice device = null;
 
             while (run)
             {
@@ -426,11 +426,11 @@ namespace Calderix.Communication
 
                     do
                     {
-                        di = deviceFromDeviceAddr(sendLoopId);
+                        device = deviceFromDeviceAddr(sendLoopId);
 
-                        if (di != null)
+                        if (device != null)
                         {
-                            DataPackage package = di.GetNextData();
+                            DataPackage package = device.GetNextData();
                             if (package != null)
                             {
                                 sendPackage(package);
@@ -439,7 +439,7 @@ namespace Calderix.Communication
                             }
                         }
 
-                        di = null;
+                        device = null;
 
                         if (!idle && query[sendLoopId])
                         {
