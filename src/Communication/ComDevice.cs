@@ -119,7 +119,7 @@ namespace Calderix.Communication
                 {
                     if (statusPackages.Count > 0)
                     {
-                        int loopsave = statusPackageLoopIndex;
+                        int loopStart = statusPackageLoopIndex;
 
                         do
                         {
@@ -148,7 +148,7 @@ namespace Calderix.Communication
                                 statusPackageLoopIndex = 0;
                             }
                         }
-                        while (loopsave != statusPackageLoopIndex);
+                        while (loopStart != statusPackageLoopIndex);
 
                     }
                 }
@@ -353,11 +353,11 @@ namespace Calderix.Communication
         /// <summary>
         /// An exception while reading the address counts as no match.
         /// </summary>
-        private bool isMatch(ComDevice di)
+        private bool isMatch(ComDevice device)
         {
             try
             {
-                if (di.DeviceAddr == deviceAddr)
+                if (device.DeviceAddr == deviceAddr)
                 {
                     return true;
                 }
