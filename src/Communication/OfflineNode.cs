@@ -48,12 +48,12 @@ namespace Calderix.Communication
 
                  // we need a reference for access called "DeviceStatusControl"!
                 // device.Status is "shared" so DeviceStatus is also a shared object
-                ComDeviceStatusControl dckref = device.Status as ComDeviceStatusControl;
+                ComDeviceStatusControl controlDs = device.Status as ComDeviceStatusControl;
 
 
 
                 // A device whose status is not a ComDeviceStatusControl is never queried.
-                if ( dckref != null && dckref.WaitForReconnect() == false )
+                if ( controlDs != null && controlDs.WaitForReconnect() == false )
                 {
                     if (OfflineDeviceQuery != null)
                     {
@@ -61,7 +61,7 @@ namespace Calderix.Communication
                     }
 
                     // After a query, the next one for this device is pushed back by 10.
-                    dckref.IncWaitForReconnect(10);
+                    controlDs.IncWaitForReconnect(10);
                 }
             }
 
@@ -97,7 +97,7 @@ namespace Calderix.Communication
         
         internal ComDeviceStatus Add(int deviceAddr, int deviceClass)
         {
-            ComDeviceStatus dev = null;
+            ComDeviceStatus status = null;
 
              ComDevice device= new ComDevice( new Types.DeviceInfo(deviceAddr, deviceClass, 0, 0, 0),
                              comNodeInfo );
@@ -105,11 +105,11 @@ namespace Calderix.Communication
             // Returns null when the address is already taken.
             if ( devices.TryAdd( device.DeviceAddr, device) )
             {
-                dev = device.Status;
+                status = device.Status;
                 device.StatusChanged += device_StatusChanged;
             }
 
-            return dev;
+            return status;
         }
 
     }
