@@ -88,26 +88,26 @@ namespace Calderix.Communication
         /// </summary>
         public override string ToString()
         {
-            string m = "";
-            string t = "";
-            string d = "";
+            string discoveredMark = "";
+            string timeoutText = "";
+            string descriptionText = "";
 
             if (Discovered)
             {
-                m = " *";
+                discoveredMark = " *";
             }
 
             if (timeoutOffset > 0)
             {
-                t = string.Format(" +{0}ms", timeoutOffset);
+                timeoutText = string.Format(" +{0}ms", timeoutOffset);
             }
 
             if (description.Trim() != "")
             {
-                d = string.Format(" ({0})", description.Trim());
+                descriptionText = string.Format(" ({0})", description.Trim());
             }
 
-            return string.Format("{0} {1}{2}{3}{4}", Plugin, Name, m, t, d);
+            return string.Format("{0} {1}{2}{3}{4}", Plugin, Name, discoveredMark, timeoutText, descriptionText);
         }
 
 
