@@ -22,7 +22,7 @@ namespace Calderix.Communication
         /// Lines are buffered in memory and written to a new file once 99999 have gathered or when
         /// Flush is called.
         /// </summary>
-        private const int END = 99999;
+        private const int MAX_BUFFERED_LINES = 99999;
 
         public static void Enable()
         {
@@ -32,7 +32,7 @@ namespace Calderix.Communication
 
 
 
-        private List<string> log = new List<string>(END);
+        private List<string> log = new List<string>(MAX_BUFFERED_LINES);
 
         private SystemLog() { }
 
@@ -84,7 +84,7 @@ namespace Calderix.Communication
 
                 log.Add(log_line);
 
-                if (log.Count >= END)
+                if (log.Count >= MAX_BUFFERED_LINES)
                 {
                     flush();
                 }
