@@ -80,9 +80,7 @@ namespace Calderix.Communication
 
             lock (sync)
             {
-                string log_line = string.Format("{0} {1}", DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss.fff tt"), text);
-
-                log.Add(log_line);
+                log.Add(string.Format("{0} {1}", DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss.fff tt"), text));
 
                 if (log.Count >= MAX_BUFFERED_LINES)
                 {
