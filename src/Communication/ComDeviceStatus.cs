@@ -296,9 +296,9 @@ namespace Calderix.Communication
             return string.Format("Device Id {0} - {1}", this.deviceAddr, this.DeviceName );
         }
 
-        public void SetDeviceReadbackStatus(int p)
+        public void SetDeviceReadbackStatus(int status)
         {
-            ((DeviceStatusDataTypeControl)this.DataTypeEmulation).SetDeviceReadbackStatus(p);
+            ((DeviceStatusDataTypeControl)this.DataTypeEmulation).SetDeviceReadbackStatus(status);
         }
     }
 }

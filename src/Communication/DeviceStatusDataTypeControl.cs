@@ -40,11 +40,11 @@ namespace Calderix.Communication
             }
         }
 
-        public void SetDeviceReadbackStatus(int p)
+        public void SetDeviceReadbackStatus(int status)
         {
-            if (readBackStatus != p)
+            if (readBackStatus != status)
             {
-                readBackStatus = p;
+                readBackStatus = status;
                 emitNewData();
             }
         }
